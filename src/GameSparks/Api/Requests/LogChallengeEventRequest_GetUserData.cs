@@ -1,0 +1,48 @@
+using GameSparks.Core;
+using GameSparks.Api.Requests;
+using GameSparks.Api.Responses;
+using GameSparks.Api.Messages;
+
+namespace GameSparks.Api.Requests{
+	/// <summary>
+	///	<para>Use this to log an arbitrary game-specific event.</para>
+	///
+	///	<para>To see data from this call displayed in the  Portal  under  Analytics &gt; Events , enter a meaningful  shortCode  and  eventAttributes  when you call this. Give the  eventAttributes  names that are meaningful in your game, for example weaponType or levelComplete.</para>
+	///</summary>	
+	/// <returns>
+	/// <c>LogChallengeEventResponse</c> 
+	/// </returns>
+	/// <remarks>
+	/// A LogChallengeEventResponse is returned when no error is present
+	/// </remarks>	
+	public class LogChallengeEventRequest_GetUserData : GSTypedRequest<LogChallengeEventRequest_GetUserData, LogChallengeEventResponse>{
+		/// <summary>
+		/// The challenge form of "GetUserData". It carries no attributes beyond the challenge
+		/// instance ID.
+		/// </summary>
+		public LogChallengeEventRequest_GetUserData() : base("LogChallengeEventRequest"){
+			request.AddString("eventKey", "GetUserData");
+		}
+		
+		protected override GSTypedResponse BuildResponse(GSObject response)
+		{
+			// A non-GSData response becomes null through the "as" cast.
+			return new LogChallengeEventResponse(response as GSData);
+		}
+
+		/// <summary>
+		/// <para>The unique ID of a live challenge instance</para>
+		/// </summary>									
+		public LogChallengeEventRequest_GetUserData SetChallengeInstanceId(string challengeInstanceId)
+		{
+			// This picks the challenge instance the request is logged under.
+			request.AddString("challengeInstanceId", challengeInstanceId);
+			return this;
+		}		
+		
+		/// <summary>
+		///No optional parameters to this request. See remarks for info on sending custom attributes
+		///</summary>
+		///			
+	}
+}
