@@ -286,7 +286,7 @@ public class AdsMgr : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			Tapjoy.SetPushNotificationDisabled(_enable);
+			Tapjoy.SetPushNotificationDisabled(!_enable);
 		}
 	}
 
@@ -335,32 +335,32 @@ public class AdsMgr : MonoBehaviour
 
 	public void HandleAwardCurrencyResponse(string currencyName, int balance)
 	{
-		
+		if (m_onCurrency != null) m_onCurrency(balance, null);
 	}
 
 	public void HandleAwardCurrencyResponseFailure(string error)
 	{
-		
+		if (m_onCurrency != null) m_onCurrency(0, error);
 	}
 
 	public void HandleGetCurrencyBalanceResponse(string currencyName, int balance)
 	{
-		
+		if (m_onCurrency != null) m_onCurrency(balance, null);
 	}
 
 	public void HandleGetCurrencyBalanceResponseFailure(string error)
 	{
-		
+		if (m_onCurrency != null) m_onCurrency(0, error);
 	}
 
 	public void HandleSpendCurrencyResponse(string currencyName, int balance)
 	{
-		
+		if (m_onCurrency != null) m_onCurrency(balance, null);
 	}
 
 	public void HandleSpendCurrencyResponseFailure(string error)
 	{
-		
+		if (m_onCurrency != null) m_onCurrency(0, error);
 	}
 
 	/// <summary>

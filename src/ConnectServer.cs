@@ -202,8 +202,8 @@ public class ConnectServer : MonoBehaviour
 		
 		if ( _cmd[0].Equals ("CONNECT") ) 
 		{
-			// Answers CONNECT with the nickname "TEST" and the selected avatar type.
-			WriteLine ( string.Format("CONNECT:{0}:{1}", "TEST", AvatarType) );
+			// Answers CONNECT with the typed nickname and the selected avatar type.
+			WriteLine ( string.Format("CONNECT:{0}:{1}", NickName.text, AvatarType) );
 		}
 		else if ( _cmd[0].Equals ("USER") ) 
 		{

@@ -158,7 +158,7 @@ public class GoogleManager : MonoBehaviour {
 
 	public void LeaderboardStage(string id) {
 		// Every leaderboard id receives the same total kill count.
-		long score = MainManager.instance.gameUser.totalKill;
+		long score = (long)MainManager.instance.gameUser.totalKill;
 
 		Social.ReportScore(score, id, (bool success) => {
 		});

@@ -90,6 +90,7 @@ public class Player : MonoBehaviour
         {
             InputMovement();
         }
+        else SyncedMovement(); // a remote copy glides toward its synced position
     }
 
     void InputMovement()
@@ -128,7 +129,6 @@ public class Player : MonoBehaviour
     //주기적인 동기화 작업을 시간과 속도로 처리
     void SyncedMovement()
     {       //마지막 동기화 타임으로 부터의 시간차
-        // Nothing in this class calls this method.
         syncTime += Time.deltaTime; 
 
         //리지드바디의 position값을에 업데이트 하는 방식 

@@ -19,6 +19,7 @@ public class PopUpManager : MonoBehaviour {
 	public GameObject[] alarm = new GameObject[3]; 
 
 	public GameObject[] popList;
+	public enum PopList { Box, Shop, Option, Ready, Buy, Logout, Alarm }
 	public GameObject SoundOn;
 	public GameObject SoundOff;
 	public GameObject EffetOn;

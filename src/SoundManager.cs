@@ -6,6 +6,8 @@ public class SoundManager : MonoBehaviour
     public AudioSource[] AS;
     //audioClip 0번은 타이틀,1번은 게임.2번은 로비 롱라인,3번은 로비쇼트
     public AudioClip[] AC;
+    // Weapon sound effects, numbered on after AC[12] in the order of Hero.PlayAction's cases.
+    public enum Effects { axe = 13, bamboo, bazooka, bow, chainsaw, chainsaw_2, chainsaw_3, club, dagger, grenade, handgun, mace, rifle, sniper, shuriken, sniper_2, stund, sword, sword_2, sword_3, blowgun, crossbow, firebomb, frypan, ironclaw, lira, longbow, raygun, speargun, toyhammer, trident, whip, cuttingspear, cuttingspear_2, cuttingspear_3, lightsaber, lightsaber_2, lightsaber_3, scythe }
 
     public float BGM;
     public float Effet;

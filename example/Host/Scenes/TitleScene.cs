@@ -1,0 +1,72 @@
+// The title scene (build index 0): the GameSparks platform and gateway with its alarms, the managers that live on
+// across scenes, the title animation and the touch screen that logs in, wired as the editor would.
+using System;
+using UnityEngine;
+using Spine.Unity;
+
+namespace Host
+{
+	public static class TitleScene
+	{
+		public static void Build()
+		{
+			Obj("GameSparksUnity", null).AddComponent<GameSparksUnity>();
+			GameSparksNetwork net = Obj("GameSparksNetwork", null).AddComponent<GameSparksNetwork>();
+			Obj("GoogleManager", null).AddComponent<GoogleManager>();
+			Obj("AdsMgr", null).AddComponent<AdsMgr>().IsTestMode = true;
+			Obj("IAPManager", null).AddComponent<IAPManager>();
+			MainManager main = Obj("MainManager", null).AddComponent<MainManager>();
+
+			// The gateway's alarms (they go along with it across scenes): update, server error, session terminated.
+			net.alarm = Alarm("UpdateAlarm", net.gameObject, "A new version is out. Please update.", main, "Url");
+			net.intro_alarm = Alarm("IntroAlarm", net.gameObject, "The server does not answer.", net, "offobj");
+			net.alarm_message = Alarm("SessionAlarm", net.gameObject, "Signed in on another device.", main, "Quit");
+
+			// Music on AS[0], effects on AS[1]; AC holds the numbered clips, then one per SoundManager.Effects name.
+			SoundManager sound = Obj("SoundManager", null).AddComponent<SoundManager>();
+			sound.AS = new[] { sound.gameObject.AddComponent<AudioSource>(), sound.gameObject.AddComponent<AudioSource>() };
+			sound.AS[0].loop = true;
+			string[] clips = { "bgm_title", "bgm_lobby", "bgm_game", "bgm_lobby_short", "box_open", "button_close", "button_select",
+				"weapon_unequip", "login", "button_etc", "popup", "weapon_change", "roll" };
+			int count = clips.Length;
+			foreach (int e in Enum.GetValues(typeof(SoundManager.Effects)))
+				count = Math.Max(count, e + 1);
+			sound.AC = new AudioClip[count];
+			for (int i = 0; i < count; i++)
+				sound.AC[i] = AudioClip.Create(i < clips.Length ? clips[i] : "sfx_" + Enum.GetName(typeof(SoundManager.Effects), i), 44100, 1, 44100, false);
+
+			LoginManager login = Obj("LoginManager", null).AddComponent<LoginManager>();
+			Obj("Loader", null).AddComponent<Loader>().SceneName = "Lobby";
+
+			GameObject title = Obj("Title", null);
+			title.AddComponent<SkeletonAnimation>().skeletonDataAsset = new SkeletonDataAsset();
+			title.AddComponent<TitleAnimation>();
+
+			// Shown once the user data is in: a tap logs in as a guest.
+			GameObject touch = Obj("TouchScreen", null);
+			Label("TouchText", touch, "Touch to start");
+			On(touch.AddComponent<UIButton>(), login, "Login");
+			net.touchScreen = touch;
+			touch.SetActive(false);
+		}
+
+		static GameObject Obj(string name, GameObject parent) { return Host.Build.Obj(name, parent); }
+
+		static void Label(string name, GameObject parent, string text) { Obj(name, parent).AddComponent<UILabel>().text = text; }
+
+		static void On(UIButton button, MonoBehaviour target, string method)
+		{
+			EventDelegate.Add(button.onClick, new EventDelegate(target, method));
+		}
+
+		// An alarm popup, hidden: its text and an OK button wired to target.method.
+		static GameObject Alarm(string name, GameObject parent, string text, MonoBehaviour target, string method)
+		{
+			GameObject alarm = Obj(name, parent);
+			Label("comment", alarm, text);
+			On(Obj("btn_ok", alarm).AddComponent<UIButton>(), target, method);
+			alarm.SetActive(false);
+			return alarm;
+		}
+	}
+}

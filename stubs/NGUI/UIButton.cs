@@ -1,0 +1,33 @@
+// Stand-in for NGUI's UIButtonColor/UIButton: a pressed state the host sets, and onClick delegates run on a tap when enabled.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIButtonColor : MonoBehaviour
+{
+	public enum State { Normal, Hover, Pressed, Disabled }
+
+	public State state { get; set; }
+}
+
+public class UIButton : UIButtonColor
+{
+	public static UIButton current;
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	public bool isEnabled
+	{
+		get { return enabled; }
+		set { enabled = value; }
+	}
+
+	// A tap: the host sends "OnClick" to the button's GameObject.
+	protected virtual void OnClick()
+	{
+		if (current != null || !isEnabled) return;
+		current = this;
+		try { EventDelegate.Execute(onClick); }
+		finally { current = null; }
+	}
+
+	public override string Describe() => enabled ? null : "disabled";
+}

@@ -1,0 +1,91 @@
+// Stand-in for the Photon PUN 1 client types (Photon.MonoBehaviour, PunBehaviour, PhotonView, PhotonPlayer, PhotonStream, ...).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Photon
+{
+    public class MonoBehaviour : UnityEngine.MonoBehaviour
+    {
+        public PhotonView photonView { get { return GetComponent<PhotonView>(); } }
+    }
+
+    public class PunBehaviour : Photon.MonoBehaviour
+    {
+        public virtual void OnConnectedToMaster() { }
+        public virtual void OnDisconnectedFromPhoton() { }
+        public virtual void OnPhotonRandomJoinFailed(object[] codeAndMsg) { }
+        public virtual void OnCreatedRoom() { }
+        public virtual void OnJoinedRoom() { }
+        public virtual void OnLeftRoom() { }
+        public virtual void OnPhotonPlayerConnected(PhotonPlayer newPlayer) { }
+        public virtual void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer) { }
+    }
+}
+
+public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+
+[AttributeUsage(AttributeTargets.Method)]
+public class PunRPC : Attribute { }
+
+public class PhotonPlayer
+{
+    public PhotonPlayer(bool isLocal, int id, string name) { IsLocal = isLocal; ID = id; NickName = name; }
+    public string NickName { get; set; }
+    public int ID { get; internal set; }
+    public bool IsLocal { get; private set; }
+}
+
+public struct PhotonMessageInfo
+{
+    public readonly PhotonPlayer sender;
+    public readonly PhotonView photonView;
+    public PhotonMessageInfo(PhotonPlayer player, PhotonView view) { sender = player; photonView = view; }
+}
+
+public class PhotonStream
+{
+    readonly List<object> data;
+    int read;
+    public PhotonStream(bool write, object[] incoming)
+    {
+        isWriting = write;
+        data = incoming == null ? new List<object>() : new List<object>(incoming);
+    }
+    public bool isWriting { get; private set; }
+    public bool isReading { get { return !isWriting; } }
+    public void SendNext(object obj) { if (isWriting) data.Add(obj); else Debug.LogError("Error: you cannot write/send to this stream as it's not writing!"); }
+    public object ReceiveNext()
+    {
+        if (isWriting) { Debug.LogError("Error: you cannot read this stream for data as it's writing!"); return null; }
+        return read < data.Count ? data[read++] : null;
+    }
+}
+
+public class RoomOptions
+{
+    public int maxPlayers;
+}
+
+public class TypedLobby { }
+
+public class PhotonView : UnityEngine.MonoBehaviour
+{
+    public int viewID;
+    public object[] instantiationData;
+    public PhotonPlayer owner;
+    public bool isMine { get { return owner != null && owner.IsLocal; } }
+
+    public void RPC(string methodName, PhotonTargets target, params object[] parameters)
+    {
+        // The other clients are not in this process: Others reach nobody here.
+        if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered) return;
+        if (target == PhotonTargets.MasterClient && !PhotonNetwork.IsMasterClient) return;
+        PhotonNetwork.ExecuteRpc(this, methodName, parameters, PhotonNetwork.LocalPlayer);
+    }
+}
+
+public static class PhotonGameObjectExtensions
+{
+    public static PhotonView GetPhotonView(this GameObject go) { return go.GetComponent<PhotonView>(); }
+}

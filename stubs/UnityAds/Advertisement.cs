@@ -1,0 +1,40 @@
+// Stand-in for Unity Ads (UnityEngine.Advertisements): ready once initialized; a shown ad runs to its end.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult { Failed, Skipped, Finished }
+
+	public class ShowOptions
+	{
+		public Action<ShowResult> resultCallback;
+	}
+
+	public static class Advertisement
+	{
+		public static string GameId { get; private set; }
+		public static bool isInitialized { get; private set; }
+
+		static Advertisement()
+		{
+			Engine.Resetting += () => { GameId = null; isInitialized = false; };
+		}
+
+		public static bool isSupported { get { return true; } }
+
+		public static void Initialize(string gameId, bool testMode)
+		{
+			GameId = gameId;
+			isInitialized = true;
+		}
+
+		public static bool IsReady() { return isInitialized; }
+
+		public static void Show(string placementId, ShowOptions options)
+		{
+			ShowResult result = isInitialized ? ShowResult.Finished : ShowResult.Failed;
+			if (isInitialized) Engine.Tell("Unity Ads: " + placementId + " shown");
+			if (options != null && options.resultCallback != null) options.resultCallback(result);
+		}
+	}
+}

@@ -1,0 +1,72 @@
+// Stand-in for Unity's rendering components (UnityEngine): Camera, Renderer, SpriteRenderer, TextMesh, Sprite, Material.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject g in Engine.AllActive())
+                    if (g.tag == "MainCamera")
+                        foreach (Component c in g.comps) if (c is Camera cam && cam.enabled) return cam;
+                return null;
+            }
+        }
+    }
+
+    public class Sprite : Object { }
+
+    public class Material : Object
+    {
+        public Material() { }
+        public Material(Material source) { if (source != null) { name = source.name; color = source.color; mainTextureOffset = source.mainTextureOffset; } }
+        public Color color { get; set; } = Color.white;
+        public Vector2 mainTextureOffset { get; set; }
+    }
+
+    public class Renderer : Component
+    {
+        [SerializeField] bool on = true;
+        Material instanced;
+        public bool enabled { get { return on; } set { on = value; } }
+        public Material sharedMaterial { get; set; }
+        public Material material
+        {
+            get { return instanced ?? (instanced = new Material(sharedMaterial) { name = (sharedMaterial?.name ?? "Default") + " (Instance)" }); }
+            set { instanced = value; sharedMaterial = value; }
+        }
+    }
+    public class MeshRenderer : Renderer { }
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public override string Describe() { return sprite != null ? sprite.name : null; }
+    }
+
+    public class TextMesh : Component
+    {
+        public string text { get; set; } = "";
+        public override string Describe() { return string.IsNullOrEmpty(text) ? null : text; }
+    }
+
+    public sealed class GUILayoutOption { internal GUILayoutOption() { } }
+    public static class GUILayout
+    {
+        public static readonly List<string> Drawn = new List<string>();
+        public static void Label(string text, params GUILayoutOption[] options) { Drawn.Add(text); }
+        public static void BeginArea(Rect r) { }
+        public static void EndArea() { }
+        public static void BeginVertical(params GUILayoutOption[] options) { }
+        public static void EndVertical() { }
+        public static void BeginHorizontal(params GUILayoutOption[] options) { }
+        public static void EndHorizontal() { }
+        public static void FlexibleSpace() { }
+        public static void Space(float pixels) { }
+        public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
+        public static GUILayoutOption Height(float h) { return new GUILayoutOption(); }
+    }
+}

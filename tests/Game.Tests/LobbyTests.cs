@@ -1,0 +1,270 @@
+// The lobby: status screen, characters, weapon slots, the prefs-kept weapon toggles and starting a match.
+using System.Linq;
+using GameSparks;
+using Newtonsoft.Json.Linq;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class LobbyTests : GameTest
+	{
+		const string Char = "InvenChar/", Up = "InvenWeapon/WeaponUpScroll/Grid/", Slots = "EquipWeapon/";
+
+		static JObject Player { get { return (JObject)Backend.Data["player"]; } }
+
+		// From the title to the lobby with its status screen built and the hero's tween done.
+		static void ToLobby()
+		{
+			Run("frames 60", "click TouchScreen", "frames 60");
+			Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+		}
+
+		// An object under "UI Root", inactive ones too.
+		static GameObject At(string path) { return Find("UI Root").transform.Find(path).gameObject; }
+		static T At<T>(string path) where T : Component { return At(path).GetComponent<T>(); }
+		static string Text(string path) { return At<UILabel>(path).text; }
+		static bool Active(string path) { return At(path).activeInHierarchy; }
+		static bool Enabled(string path) { return At<UIButton>(path).isEnabled; }
+		static string Hero() { return At("LobbyPlayer").GetComponentInChildren<SkeletonAnimation>().gameObject.name; }
+		static string HeroAnimation() { return At("LobbyPlayer").GetComponentInChildren<SkeletonAnimation>().AnimationState.GetCurrent(0).Animation.Name; }
+		static int Gauges(string stat) { return At("Status/" + stat + "/Grid").GetComponentsInChildren<UISprite>().Length; }
+		static string[] Equipped() { return MainManager.instance.equipWeaponList.Select(w => w.SpriteName).ToArray(); }
+		static string SlotSprite(int i) { return Active(Slots + "Slot" + i + "/Item") ? At<UISprite>(Slots + "Slot" + i + "/Item").spriteName : null; }
+
+		// The text of the newest alarm in the lobby's alarm popup.
+		static string Alarm()
+		{
+			Transform panel = At("Popups/PopAlarm").transform;
+			return panel.GetChild(panel.childCount - 1).Find("comment").GetComponent<UILabel>().text;
+		}
+
+		// J3: lobby status screen
+		[Fact]
+		public void J3_LobbyStatusScreen()
+		{
+			Player["bestKill"] = 4;
+			Run("frames 60", "click TouchScreen", "frames 2");
+			Assert.True(Active("DataLoader"));
+			Assert.InRange(At<UISlider>("DataLoader/LoadingBar").value, 0.01f, 0.99f);
+			Run("frames 60");
+			Assert.False(Active("DataLoader"));
+			Assert.Equal(1f, At<UISlider>("DataLoader/LoadingBar").value);
+			Assert.Equal("bgm_lobby", SoundManager.instance.AS[0].clip.name);
+			Assert.True(SoundManager.instance.AS[0].isPlaying);
+
+			Assert.Equal("4", Text("Status/BestKill"));
+			Assert.Equal("0", Text("Status/AvgKill"));
+			Assert.Equal("Coming Soon", Text("Status/Grade"));
+			Assert.Equal("500", Text("Status/Gem"));
+			Assert.Equal("Welcome to the placeholder server.   A free box opens every 6 hours.   Enter coupon WELCOME100 for 100 gems.   ", Text("Status/Notice"));
+			Assert.Equal("1", Text(Char + "CharUpScroll/Grid/Ch00/Count"));
+			Assert.Equal("3", Text(Up + "W01/Count"));
+			Assert.Equal("2", Text(Up + "W05/Count"));
+			Assert.Equal("Free", Text(Char + "CharUpScroll/Grid/Ch01/Rotation"));
+			Assert.Equal("Free", Text(Up + "W02/Rotation"));
+			Assert.Equal("Free", Text(Up + "W06/Rotation"));
+		}
+
+		// J4: choose a character
+		[Fact]
+		public void J4_ChooseACharacter()
+		{
+			ToLobby();
+			Assert.Equal("Hero1(Clone)", Hero());
+			Assert.True(Active(Char + "CharUpScroll/Grid/Ch00/Cover"));
+			Assert.Equal(-260f, At("LobbyPlayer").transform.localPosition.y, 3);
+			Assert.Equal(new[] { 4, 3, 3 }, new[] { Gauges("StatLIFE"), Gauges("StatHP"), Gauges("StatETC") });
+
+			Run("click Ch01");
+			Assert.Equal("Hero2(Clone)", Hero());
+			Assert.Equal(1, LobbyPlayer.HeroType);
+			Assert.False(Active(Char + "CharUpScroll/Grid/Ch00/Cover"));
+			Assert.True(Active(Char + "CharUpScroll/Grid/Ch01/Cover"));
+			Assert.Equal(new[] { 5, 4, 6 }, new[] { Gauges("StatLIFE"), Gauges("StatHP"), Gauges("StatETC") });
+			Assert.Equal("wait_sword", HeroAnimation());
+
+			Run("click Ch02");
+			Assert.Equal("Hero2(Clone)", Hero());
+			Assert.Equal(1, LobbyPlayer.HeroType);
+
+			Run("send LobbyPlayer SetPlayer @Ch00");
+			Assert.Equal("Hero1(Clone)", Hero());
+			Assert.Equal(0, PlayerPrefs.GetInt("HEROTYPE", -1));
+		}
+
+		// J5: equip and unequip weapons
+		[Fact]
+		public void J5_EquipAndUnequipWeapons()
+		{
+			ToLobby();
+			Assert.Equal("weapon1", SlotSprite(1));
+			Assert.Equal("∞", Text(Slots + "Slot1/BulletCount"));
+			Assert.True(Active(Up + "W01/Cover"));
+			Assert.Equal(new[] { "weapon1" }, Equipped());
+
+			Run("click W05");
+			Assert.Equal("weapon5", SlotSprite(2));
+			Assert.Equal("5", Text(Slots + "Slot2/BulletCount"));
+			Assert.True(Active(Up + "W05/Cover"));
+			Assert.Equal("wait_handgun", HeroAnimation());
+			Assert.Equal(6, Gauges("StatDPS"));
+			Assert.Equal(new[] { "weapon1", "weapon5" }, Equipped());
+
+			Run("click Slot1");
+			Assert.Null(SlotSprite(1));
+			Assert.Equal("", Text(Slots + "Slot1/BulletCount"));
+			Assert.False(Active(Up + "W01/Cover"));
+			Assert.Equal(new[] { "weapon5" }, Equipped());
+		}
+
+		// J6: weapon slots kept in prefs
+		[Fact]
+		public void J6_WeaponSlotsKeptInPrefs()
+		{
+			PlayerPrefs.SetString("W01", "weapon3");
+			ToLobby();
+			const string shop = "WeaponShop/";
+			Assert.True(At<UISprite>(shop + "ShopSlot1").enabled);
+			Assert.Equal("weapon3", At<UISprite>(shop + "ShopSlot1").spriteName);
+			Assert.True(Active(shop + "S03/Cover"));
+			Assert.Equal("100", Text(shop + "S01/Price"));
+			Assert.Equal("44", Text(shop + "Power"));
+
+			Run("click S05");
+			Assert.Equal("weapon5", At<UISprite>(shop + "ShopSlot2").spriteName);
+			Assert.Equal("weapon5", PlayerPrefs.GetString("W02"));
+			Assert.True(Active(shop + "S05/Cover"));
+			Assert.Equal("5", Text(shop + "Bullets"));
+			Run("click S03");
+			Assert.False(At<UISprite>(shop + "ShopSlot1").enabled);
+			Assert.Equal("NULL", PlayerPrefs.GetString("W01"));
+			Assert.False(Active(shop + "S03/Cover"));
+
+			const string toggle = "EquipToggle/";
+			Run("click E07");
+			Assert.True(At<UISprite>(toggle + "ToggleSlot1").enabled);
+			Assert.Equal("weapon7", At<UISprite>(toggle + "ToggleSlot1").spriteName);
+			Assert.Equal("15", Text(toggle + "ToggleSlot1/Ammo"));
+			Assert.Equal("weapon7", PlayerPrefs.GetString("W01"));
+			Assert.Equal("wait_sniper", HeroAnimation());
+			Run("click E07/Cover");
+			Assert.False(At<UISprite>(toggle + "ToggleSlot1").enabled);
+			Assert.Equal("NULL", PlayerPrefs.GetString("W01"));
+			Assert.False(Active(toggle + "E07/Cover"));
+		}
+
+		// J7: start a match
+		[Fact]
+		public void J7_StartAMatch()
+		{
+			Player["nickName"] = "hero";
+			ToLobby();
+			Run("click BtnReady", "click BtnPlay", "frames 1");
+			Assert.Contains("startGame", Backend.Received);
+			Run("frames 3");
+			Assert.True(PhotonNetwork.connected);
+			Assert.Equal("hero", PhotonNetwork.playerName);
+			Run("frames 10");
+			Assert.Equal("LostWeapon", SceneManager.GetActiveScene().name);
+			Assert.Equal("weapon1", (string)Player["weaponSelected1"]);
+		}
+
+		[Theory]
+		[InlineData(5, 0, "0")]
+		[InlineData(7, 3, "2.3")]
+		public void AverageKillsIsOneDecimalAndZeroWithoutFights(int kills, int fights, string shown)
+		{
+			Player["totalKill"] = kills;
+			Player["totalFight"] = fights;
+			ToLobby();
+			Assert.Equal(shown, Text("Status/AvgKill"));
+		}
+
+		[Fact]
+		public void OwnedCountZeroDisablesAndRotationFrees()
+		{
+			Player["chaSelected"] = "charac3";
+			ToLobby();
+			Assert.Equal("", Text(Char + "CharUpScroll/Grid/Ch02/Count"));
+			Assert.False(Enabled(Char + "CharUpScroll/Grid/Ch02"));
+			Assert.Equal("", Text(Up + "W03/Count"));
+			Assert.False(Enabled(Up + "W03"));
+			Assert.Equal("", Text(Up + "W03/Rotation"));
+			Assert.True(Enabled(Char + "CharUpScroll/Grid/Ch00"));
+			Assert.True(Enabled(Up + "W05"));
+
+			foreach (string rotation in new[] { Char + "CharUpScroll/Grid/Ch01", Up + "W02", Up + "W06" })
+			{
+				Assert.Equal("", Text(rotation + "/Count"));
+				Assert.Equal("Free", Text(rotation + "/Rotation"));
+				Assert.True(Enabled(rotation));
+			}
+			// The selected hero is not owned: the rotation hero stands in.
+			Assert.Equal("Hero2(Clone)", Hero());
+			Assert.True(Active(Char + "CharUpScroll/Grid/Ch01/Cover"));
+
+			Run("click W03");
+			Assert.Null(SlotSprite(2));
+		}
+
+		[Fact]
+		public void WeaponSlotsFillTheFirstFreeOfFourNeverTwice()
+		{
+			((JObject)Player["goods"])["weapon7"] = 1;
+			ToLobby();
+			foreach (string w in new[] { "W05", "W05", "W02", "W06", "W07" })
+				Run("click " + w);
+			Assert.Equal(new[] { "weapon1", "weapon5", "weapon2", "weapon6" }, Enumerable.Range(1, 4).Select(SlotSprite));
+			Assert.Equal(new[] { "weapon1", "weapon5", "weapon2", "weapon6" }, Equipped());
+			Assert.False(Active(Up + "W07/Cover"));
+
+			Run("click Slot2");
+			Assert.Null(SlotSprite(2));
+			Assert.Equal(new[] { "weapon1", "weapon2", "weapon6" }, Equipped());
+			Run("click Slot2");
+			Assert.Equal(3, Equipped().Length);
+
+			Run("click W07");
+			Assert.Equal(new[] { "weapon1", "weapon7", "weapon2", "weapon6" }, Enumerable.Range(1, 4).Select(SlotSprite));
+			Assert.Equal("15", Text(Slots + "Slot2/BulletCount"));
+			Assert.Equal(4, Equipped().Length);
+		}
+
+		[Fact]
+		public void StartGameAsksForNicknameThenForAWeapon()
+		{
+			Player["weaponSelected1"] = "none";
+			ToLobby();
+			Run("click BtnReady", "click BtnPlay", "frames 2");
+			Assert.True(Active("Popups/PopNickName"));
+			Assert.False(Active("Popups/PopAlarm"));
+
+			Run("type NameInput hero", "click BtnNameOk", "frames 3");
+			Assert.Equal("hero", MainManager.instance.gameUser.nickName);
+			Assert.False(Active("Popups/PopNickName"));
+			Run("click BtnPlay", "frames 2");
+			Assert.Equal("무기를 선택해 주세요.", Alarm());
+			Assert.DoesNotContain("startGame", Backend.Received);
+			Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+		}
+
+		[Fact]
+		public void StartGameBackendErrorShowsInErrorPopup()
+		{
+			Player["nickName"] = "hero";
+			ToLobby();
+			((JObject)Player["goods"])["weapon1"] = 0;
+			Run("click BtnReady", "click BtnPlay", "frames 3");
+			Assert.Contains("startGame", Backend.Received);
+			Assert.True(Active("Popups/PopAlarm"));
+			Assert.Equal("보유하지 않은 무기입니다.", Alarm());
+			Assert.False(Active("Connecting"));
+			Run("frames 10");
+			Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+			Assert.False(PhotonNetwork.connected);
+		}
+	}
+}
