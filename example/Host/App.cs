@@ -85,8 +85,12 @@ namespace Host
 					if (a.Length > 1)
 						Show(Target(a, 0, out _).transform, shown);
 					else
+					{
 						foreach (GameObject root in Engine.RootObjects())
 							Show(root.transform, shown);
+						foreach (string label in GUILayout.Drawn)
+							shown.AppendLine("GUI: " + label);
+					}
 					break;
 				default: shown.AppendLine("unknown command: " + a[0]); break;
 			}

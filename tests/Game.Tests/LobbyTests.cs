@@ -47,11 +47,12 @@ namespace Game.Tests
 		{
 			Player["bestKill"] = 4;
 			Run("frames 60", "click TouchScreen", "frames 2");
-			Assert.True(Active("DataLoader"));
-			Assert.InRange(At<UISlider>("DataLoader/LoadingBar").value, 0.01f, 0.99f);
+			Launcher launcher = Get<Launcher>("UI Root");
+			Assert.True(launcher.dataLoader.activeSelf);
+			Assert.InRange(launcher.progress.value, 0.01f, 0.99f);
 			Run("frames 60");
-			Assert.False(Active("DataLoader"));
-			Assert.Equal(1f, At<UISlider>("DataLoader/LoadingBar").value);
+			Assert.False(launcher.dataLoader.activeSelf);
+			Assert.Equal(1f, launcher.progress.value);
 			Assert.Equal("bgm_lobby", SoundManager.instance.AS[0].clip.name);
 			Assert.True(SoundManager.instance.AS[0].isPlaying);
 

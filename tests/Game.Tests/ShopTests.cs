@@ -35,9 +35,9 @@ namespace Game.Tests
 		[Fact]
 		public void J14_FreeBoxAndLootBoxes()
 		{
-			ToLobby(freeBoxMinute: 0.1);
-			Assert.Equal("00:00:05", Label("FreeBoxTime"));
-			Run("wait 7");
+			ToLobby(freeBoxMinute: 0.05);
+			Assert.Equal("00:00:02", Label("FreeBoxTime"));
+			Run("wait 3.5");
 			Assert.Equal("오픈가능", Label("FreeBoxTime"));
 			int owned = Owned();
 
