@@ -160,10 +160,12 @@ namespace Host
 			return named.Count == 1 ? named[0] : null;
 		}
 
+		// t itself when it has that name, or the object that a path starting at t names.
 		static void Collect(Transform t, string name, List<GameObject> found)
 		{
-			if (t.name == name || (name.Contains("/") && t.Find(name) != null && !found.Contains(t.Find(name).gameObject)))
-				found.Add(t.name == name ? t.gameObject : t.Find(name).gameObject);
+			Transform hit = t.name == name ? t : name.StartsWith(t.name + "/") ? t.Find(name.Substring(t.name.Length + 1)) : null;
+			if (hit != null && !found.Contains(hit.gameObject))
+				found.Add(hit.gameObject);
 			for (int i = 0; i < t.childCount; i++)
 				Collect(t.GetChild(i), name, found);
 		}

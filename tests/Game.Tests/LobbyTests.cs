@@ -37,7 +37,7 @@ namespace Game.Tests
 		// The text of the newest alarm in the lobby's alarm popup.
 		static string Alarm()
 		{
-			Transform panel = At("Popups/PopAlarm").transform;
+			Transform panel = PopUpManager.instance.alarm_panel.transform;
 			return panel.GetChild(panel.childCount - 1).Find("comment").GetComponent<UILabel>().text;
 		}
 
@@ -127,34 +127,36 @@ namespace Game.Tests
 		{
 			PlayerPrefs.SetString("W01", "weapon3");
 			ToLobby();
-			const string shop = "WeaponShop/";
-			Assert.True(At<UISprite>(shop + "ShopSlot1").enabled);
-			Assert.Equal("weapon3", At<UISprite>(shop + "ShopSlot1").spriteName);
-			Assert.True(Active(shop + "S03/Cover"));
-			Assert.Equal("100", Text(shop + "S01/Price"));
-			Assert.Equal("44", Text(shop + "Power"));
+			ToggleButton shop = Object.FindObjectOfType<ToggleButton>();
+			System.Func<int, bool> shopCover = i => shop.Slots[i].transform.Find("Cover").gameObject.activeSelf;
+			Assert.True(shop.Weapon[0].enabled);
+			Assert.Equal("weapon3", shop.Weapon[0].spriteName);
+			Assert.True(shopCover(2));
+			Assert.Equal("100", shop.Slots[0].GetComponentInChildren<UILabel>().text);
+			Assert.Equal("44", shop.weaponProps[0].text);
 
-			Run("click S05");
-			Assert.Equal("weapon5", At<UISprite>(shop + "ShopSlot2").spriteName);
+			Run("click " + shop.Slots[4].name);
+			Assert.Equal("weapon5", shop.Weapon[1].spriteName);
 			Assert.Equal("weapon5", PlayerPrefs.GetString("W02"));
-			Assert.True(Active(shop + "S05/Cover"));
-			Assert.Equal("5", Text(shop + "Bullets"));
-			Run("click S03");
-			Assert.False(At<UISprite>(shop + "ShopSlot1").enabled);
+			Assert.True(shopCover(4));
+			Assert.Equal("5", shop.weaponProps[4].text);
+			Run("click " + shop.Slots[2].name);
+			Assert.False(shop.Weapon[0].enabled);
 			Assert.Equal("NULL", PlayerPrefs.GetString("W01"));
-			Assert.False(Active(shop + "S03/Cover"));
+			Assert.False(shopCover(2));
 
-			const string toggle = "EquipToggle/";
-			Run("click E07");
-			Assert.True(At<UISprite>(toggle + "ToggleSlot1").enabled);
-			Assert.Equal("weapon7", At<UISprite>(toggle + "ToggleSlot1").spriteName);
-			Assert.Equal("15", Text(toggle + "ToggleSlot1/Ammo"));
+			EquipToggleButton toggle = Object.FindObjectOfType<EquipToggleButton>();
+			string e07 = toggle.Slots[6].name;
+			Run("click " + e07);
+			Assert.True(toggle.Weapon[0].enabled);
+			Assert.Equal("weapon7", toggle.Weapon[0].spriteName);
+			Assert.Equal("15", toggle.weaponBulletCount[0].text);
 			Assert.Equal("weapon7", PlayerPrefs.GetString("W01"));
 			Assert.Equal("wait_sniper", HeroAnimation());
-			Run("click E07/Cover");
-			Assert.False(At<UISprite>(toggle + "ToggleSlot1").enabled);
+			Run("click " + e07 + "/Cover");
+			Assert.False(toggle.Weapon[0].enabled);
 			Assert.Equal("NULL", PlayerPrefs.GetString("W01"));
-			Assert.False(Active(toggle + "E07/Cover"));
+			Assert.False(toggle.Slots[6].transform.Find("Cover").gameObject.activeSelf);
 		}
 
 		// J7: start a match
@@ -240,12 +242,12 @@ namespace Game.Tests
 			Player["weaponSelected1"] = "none";
 			ToLobby();
 			Run("click BtnReady", "click BtnPlay", "frames 2");
-			Assert.True(Active("Popups/PopNickName"));
-			Assert.False(Active("Popups/PopAlarm"));
+			Assert.True(PopUpManager.instance.NickName_pop.activeInHierarchy);
+			Assert.False(PopUpManager.instance.alarm_panel.activeInHierarchy);
 
 			Run("type NameInput hero", "click BtnNameOk", "frames 3");
 			Assert.Equal("hero", MainManager.instance.gameUser.nickName);
-			Assert.False(Active("Popups/PopNickName"));
+			Assert.False(PopUpManager.instance.NickName_pop.activeInHierarchy);
 			Run("click BtnPlay", "frames 2");
 			Assert.Equal("무기를 선택해 주세요.", Alarm());
 			Assert.DoesNotContain("startGame", Backend.Received);
@@ -260,9 +262,9 @@ namespace Game.Tests
 			((JObject)Player["goods"])["weapon1"] = 0;
 			Run("click BtnReady", "click BtnPlay", "frames 3");
 			Assert.Contains("startGame", Backend.Received);
-			Assert.True(Active("Popups/PopAlarm"));
+			Assert.True(PopUpManager.instance.alarm_panel.activeInHierarchy);
 			Assert.Equal("보유하지 않은 무기입니다.", Alarm());
-			Assert.False(Active("Connecting"));
+			Assert.False(Get<Launcher>("UI Root").loading.activeSelf);
 			Run("frames 10");
 			Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
 			Assert.False(PhotonNetwork.connected);

@@ -60,6 +60,7 @@ namespace Game.Tests
 		public void J8_MoveInAMatch()
 		{
 			Hero hero = EnterMatch();
+			Run("frames 20");
 			Assert.True(hero.photonView.isMine);
 			Assert.Equal(hero.transform, Camera.main.GetComponent<tk2dTileMapDemoFollowCam>().target);
 			Assert.Equal(3, Hearts());
@@ -202,7 +203,7 @@ namespace Game.Tests
 			Assert.True(hero.transform.Find("Effects/damage").gameObject.activeSelf);
 			Assert.True(hero.FlipX, "the hero turns to the attacker");
 
-			Attack(hero, "foe", -3, "atk1_handgun", 2);
+			Attack(hero, "foe", -3, "atk1_handgun");
 			Assert.Equal(1, Other("foe").Kills);
 			Assert.Equal(2, Hearts());
 			Assert.Equal(100f, hero.Energy);
@@ -247,7 +248,7 @@ namespace Game.Tests
 			for (int heart = 3; heart > 0; heart--)
 			{
 				Attack(hero, "foe", -3, "atk1_handgun");
-				Attack(hero, "foe", -3, "atk1_handgun", 2);
+				Attack(hero, "foe", -3, "atk1_handgun");
 				Assert.Equal(heart - 1, Hearts());
 				Run("wait 2.1");
 			}

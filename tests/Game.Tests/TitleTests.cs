@@ -1,7 +1,5 @@
 // The title scene: boot and sign-in chain, guest login, the GameSparks platform and RT helpers, session end.
 using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
 using GameSparks;
 using GameSparks.Core;
 using GameSparks.Platforms;
