@@ -231,6 +231,7 @@ namespace GameSparks
                     return Error("보유하지 않은 무기입니다.");
             }
             p["chaSelected"] = cha;
+            p["playing"] = true; // a result counts only once a game was started
             for (int i = 1; i <= 4; i++) p["weaponSelected" + i] = (string)msg["useWeapon" + i] ?? "none";
             return Result(new JObject { ["chaSelected"] = cha, ["gem"] = p["gem"] });
         }
@@ -240,6 +241,7 @@ namespace GameSparks
             JObject p = Player;
             long perKill = Num(Section("gemsPerKill"));
             if (!int.TryParse(killText, NumberStyles.None, CultureInfo.InvariantCulture, out int kills)) return Error("잘못된 결과입니다.");
+            if (p["playing"] == null) return Error("진행 중인 게임이 없습니다.");
             p["gem"] = Num(p["gem"]) + kills * perKill;
             p["bestKill"] = Math.Max(Num(p["bestKill"]), kills);
             p["totalKill"] = Num(p["totalKill"]) + kills;

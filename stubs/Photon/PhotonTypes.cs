@@ -78,8 +78,12 @@ public class PhotonView : UnityEngine.MonoBehaviour
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        // The other clients are not in this process: Others reach nobody here.
-        if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered) return;
+        // The other clients are not in this process: what goes to Others is told to the host.
+        if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered)
+        {
+            UnityEngine.Engine.Tell("rpc to others: " + methodName + " " + string.Join(" ", parameters));
+            return;
+        }
         if (target == PhotonTargets.MasterClient && !PhotonNetwork.IsMasterClient) return;
         PhotonNetwork.ExecuteRpc(this, methodName, parameters, PhotonNetwork.LocalPlayer);
     }

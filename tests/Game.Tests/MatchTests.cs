@@ -1,4 +1,5 @@
 // The match (scene "LostWeapon") as a player reaches it: title, lobby, start; other players are the host's `remote` commands.
+using System.Globalization;
 using System.Linq;
 using GameSparks;
 using Spine.Unity;
@@ -51,7 +52,7 @@ namespace Game.Tests
 		// A remote player with the given weapon stands dx from the hero, facing it, and plays an attack.
 		static void Attack(Hero me, string foe, float dx, string anim, int frames = 30)
 		{
-			Run(string.Format("remote state {0} {1} {2} {3}", foe, me.transform.position.x + dx, me.transform.position.y, dx > 0 ? "true" : "false"),
+			Run(string.Format(CultureInfo.InvariantCulture, "remote state {0} {1} {2} {3}", foe, me.transform.position.x + dx, me.transform.position.y, dx > 0 ? "true" : "false"),
 				"frames 1", "remote rpc " + foe + " PlayAction " + anim, "frames " + frames);
 		}
 
@@ -72,7 +73,8 @@ namespace Game.Tests
 			Run(string.Format("hold {0} 25", x < 0 ? "RightArrow" : "LeftArrow"));
 			Assert.Equal("walk_sword", Anim(hero));
 			Assert.InRange(System.Math.Abs(hero.transform.position.x - x), 1.4f, 1.6f);
-			Run(string.Format("hold {0} {1}", x < 0 ? "RightArrow" : "LeftArrow", (int)(System.Math.Abs(hero.transform.position.x) / 3f / 0.02f)), "frames 2");
+			x = hero.transform.position.x;
+			Run(string.Format("hold {0} {1}", x < 0 ? "RightArrow" : "LeftArrow", (int)(System.Math.Abs(x) / 3f / 0.02f)), "frames 2");
 			Assert.InRange(hero.transform.position.x, -0.2f, 0.2f);
 			Assert.Equal("wait_sword", Anim(hero));
 			Run("hold UpArrow 5");
