@@ -14,10 +14,12 @@ namespace UnityEngine.Advertisements
 	{
 		public static string GameId { get; private set; }
 		public static bool isInitialized { get; private set; }
+		public static bool NoFill; // a test's own call: no ad to show
+
 
 		static Advertisement()
 		{
-			Engine.Resetting += () => { GameId = null; isInitialized = false; };
+			Engine.Resetting += () => { GameId = null; isInitialized = false; NoFill = false; };
 		}
 
 		public static bool isSupported { get { return true; } }
@@ -28,7 +30,7 @@ namespace UnityEngine.Advertisements
 			isInitialized = true;
 		}
 
-		public static bool IsReady() { return isInitialized; }
+		public static bool IsReady() { return isInitialized && !NoFill; }
 
 		public static void Show(string placementId, ShowOptions options)
 		{

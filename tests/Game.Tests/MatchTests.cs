@@ -290,12 +290,15 @@ namespace Game.Tests
 		[Fact]
 		public void J12_MatchResult()
 		{
-			EnterMatch("click BtnReady", "click BtnBuyLife", "frames 20");
+			Hero me = EnterMatch("click BtnReady", "click BtnBuyLife", "frames 20");
+			me.AddKills();
+			me.AddKills();
 			Run("click UI Root/Pause", "click UI Root/PausePopup/Exit", "frames 10");
 			Assert.True(Active("Result"));
 			Assert.Equal("hero1", Label("Result/Name"));
-			Assert.Equal("0 Kill", Label("Result/Kill"));
-			Assert.Equal("0", Label("Result/Diamond"));
+			Assert.Equal("2 Kill", Label("Result/Kill"));
+			Assert.Equal("20", Label("Result/Diamond"));
+			Assert.Equal(510, (int)Backend.Data["player"]["gem"]);
 			Assert.Equal("btl_player_cha1", Get<UISprite>("Result/HeroImage").spriteName);
 			Assert.Equal(1, (int)Backend.Data["player"]["totalFight"]);
 			Assert.Equal("GetUserData", Backend.Received.Last());
@@ -303,6 +306,16 @@ namespace Game.Tests
 			Run("click UI Root/Result/Confirm", "frames 5");
 			Assert.False(MainManager.instance.buy_life);
 			Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+		}
+
+		[Fact]
+		public void MatchResultErrorShowsInErrorPopup()
+		{
+			EnterMatch();
+			((Newtonsoft.Json.Linq.JObject)Backend.Data["player"]).Remove("playing");
+			Run("click UI Root/Pause", "click UI Root/PausePopup/Exit", "frames 10");
+			Assert.False(Active("Result"));
+			Assert.Equal("진행 중인 게임이 없습니다.", Label("ErrorPopup/alarm_error"));
 		}
 
 		// J13: pause and popups in a match
@@ -335,7 +348,7 @@ namespace Game.Tests
 		public void J29_OtherPlayers()
 		{
 			Hero me = EnterMatch();
-			Run("remote join ann 3 5", "frames 110");
+			Assert.Contains("rpc to others: SetProperties 0 0 100", Run("remote join ann 3 5", "frames 110"));
 			Hero ann = Other("ann");
 			Assert.NotNull(ann.transform.Find("Hero4(Clone)"));
 			Assert.Equal(5, ann.GetWeapon());

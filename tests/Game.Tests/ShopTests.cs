@@ -197,6 +197,17 @@ namespace Game.Tests
 			Assert.Equal("9", Label("UI Root/Status/Gem"));
 		}
 
+		[Fact]
+		public void AdNotReadyIsRefused()
+		{
+			ToLobby();
+			UnityEngine.Advertisements.Advertisement.NoFill = true;
+			string said = Run("click BtnReady", "click BtnAds", "frames 3");
+			Assert.Equal("현재 동영상을 시청 하실수 없습니다.", Alarm());
+			Assert.DoesNotContain("Unity Ads", said);
+			Assert.False(MainManager.instance.adsFinished);
+		}
+
 		// J22: the offerwall shows once Tapjoy connects; currency calls answer with the balance; tracking is forwarded.
 		[Fact]
 		public void J22_TapjoyOfferwallAndCurrency()
