@@ -19,5 +19,36 @@ namespace Host
 		{
 			return Obj(name, parent).AddComponent<T>();
 		}
+
+		public static UILabel Label(string name, GameObject parent, string text = "")
+		{
+			UILabel l = Add<UILabel>(name, parent);
+			l.text = text;
+			return l;
+		}
+
+		public static UISprite Sprite(string name, GameObject parent, string sprite, bool active = true)
+		{
+			UISprite s = Add<UISprite>(name, parent);
+			s.spriteName = sprite;
+			s.gameObject.SetActive(active);
+			return s;
+		}
+
+		// An NGUI button whose tap runs target.method with the bound args; target null: a script wires it.
+		public static GameObject Button(string name, GameObject parent, MonoBehaviour target = null, string method = null, params object[] args)
+		{
+			GameObject go = Add<UIButton>(name, parent).gameObject;
+			return target == null ? go : On(go, target, method, args);
+		}
+
+		public static GameObject On(GameObject button, MonoBehaviour target, string method, params object[] args)
+		{
+			EventDelegate d = new EventDelegate(target, method);
+			for (int i = 0; i < args.Length; i++)
+				d.parameters[i].value = args[i];
+			EventDelegate.Add(button.GetComponent<UIButton>().onClick, d);
+			return button;
+		}
 	}
 }

@@ -1,6 +1,7 @@
 // The lobby scene (build index 1): "UI Root" with Launcher, the hero stand, the status screen with BtnManager's
 // character, weapon and slot trees, the weapon toggles, PopUpManager's popups and the loot boxes, wired as the editor would.
 using UnityEngine;
+using static Host.Build;
 
 namespace Host
 {
@@ -225,23 +226,7 @@ namespace Host
 			}
 		}
 
-		static GameObject Obj(string name, GameObject parent) { return Host.Build.Obj(name, parent); }
-
 		static GameObject Off(GameObject go) { go.SetActive(false); return go; }
-
-		static UILabel Label(string name, GameObject parent, string text = "")
-		{
-			UILabel l = Obj(name, parent).AddComponent<UILabel>();
-			l.text = text;
-			return l;
-		}
-
-		static UISprite Sprite(string name, GameObject parent, string sprite)
-		{
-			UISprite s = Obj(name, parent).AddComponent<UISprite>();
-			s.spriteName = sprite;
-			return s;
-		}
 
 		// A text input whose On Change runs target.method.
 		static UIInput Input(string name, GameObject parent, MonoBehaviour target, string method)
@@ -250,23 +235,6 @@ namespace Host
 			input.label = Label("Label", input.gameObject);
 			input.onChange.Add(new EventDelegate(target, method));
 			return input;
-		}
-
-		// A button whose onClick runs target.method (with one bound argument when given); target null: wired by a script.
-		static GameObject Button(string name, GameObject parent, MonoBehaviour target, string method, object arg = null)
-		{
-			GameObject go = Obj(name, parent);
-			go.AddComponent<UIButton>();
-			return target == null ? go : On(go, target, method, arg);
-		}
-
-		static GameObject On(GameObject go, MonoBehaviour target, string method, object arg = null)
-		{
-			EventDelegate d = new EventDelegate(target, method);
-			if (arg != null)
-				d.parameters[0] = new EventDelegate.Parameter { value = arg, expectedType = arg.GetType() };
-			EventDelegate.Add(go.GetComponent<UIButton>().onClick, d);
-			return go;
 		}
 	}
 }

@@ -2,39 +2,19 @@
 // popups, and the UGUI ranking HUD, as the scene's inspector wires them.
 using UnityEngine;
 using UnityEngine.UI;
+using static Host.Build;
 
 namespace Host
 {
 	public static class MatchScene
 	{
-		// An NGUI button whose tap calls target.method(args).
+		// An NGUI button with its sprite and collider, whose tap calls target.method(args).
 		public static UIButton Button(string name, GameObject parent, MonoBehaviour target = null, string method = null, params object[] args)
 		{
-			UIButton b = Host.Build.Add<UIButton>(name, parent);
-			b.gameObject.AddComponent<UISprite>().spriteName = "btn_" + name.ToLower();
-			b.gameObject.AddComponent<BoxCollider>();
-			if (target != null)
-			{
-				EventDelegate d = new EventDelegate(target, method);
-				for (int i = 0; i < args.Length; i++) d.parameters[i].value = args[i];
-				b.onClick.Add(d);
-			}
-			return b;
-		}
-
-		public static UILabel Label(string name, GameObject parent, string text = "")
-		{
-			UILabel l = Host.Build.Add<UILabel>(name, parent);
-			l.text = text;
-			return l;
-		}
-
-		public static UISprite Sprite(string name, GameObject parent, string sprite, bool active = true)
-		{
-			UISprite s = Host.Build.Add<UISprite>(name, parent);
-			s.spriteName = sprite;
-			s.gameObject.SetActive(active);
-			return s;
+			GameObject b = Host.Build.Button(name, parent, target, method, args);
+			b.AddComponent<UISprite>().spriteName = "btn_" + name.ToLower();
+			b.AddComponent<BoxCollider>();
+			return b.GetComponent<UIButton>();
 		}
 
 		public static Text Text(string name, GameObject parent)

@@ -2,6 +2,7 @@
 // across scenes, the title animation and the touch screen that logs in, wired as the editor would.
 using System;
 using UnityEngine;
+using static Host.Build;
 using Spine.Unity;
 
 namespace Host
@@ -45,18 +46,9 @@ namespace Host
 			// Shown once the user data is in: a tap logs in as a guest.
 			GameObject touch = Obj("TouchScreen", null);
 			Label("TouchText", touch, "Touch to start");
-			On(touch.AddComponent<UIButton>(), login, "Login");
+			On(touch.AddComponent<UIButton>().gameObject, login, "Login");
 			net.touchScreen = touch;
 			touch.SetActive(false);
-		}
-
-		static GameObject Obj(string name, GameObject parent) { return Host.Build.Obj(name, parent); }
-
-		static void Label(string name, GameObject parent, string text) { Obj(name, parent).AddComponent<UILabel>().text = text; }
-
-		static void On(UIButton button, MonoBehaviour target, string method)
-		{
-			EventDelegate.Add(button.onClick, new EventDelegate(target, method));
 		}
 
 		// An alarm popup, hidden: its text and an OK button wired to target.method.
@@ -64,7 +56,7 @@ namespace Host
 		{
 			GameObject alarm = Obj(name, parent);
 			Label("comment", alarm, text);
-			On(Obj("btn_ok", alarm).AddComponent<UIButton>(), target, method);
+			Button("btn_ok", alarm, target, method);
 			alarm.SetActive(false);
 			return alarm;
 		}
