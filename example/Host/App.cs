@@ -83,7 +83,11 @@ namespace Host
 				case "load": Engine.LoadScene(a[1]); break;
 				case "show":
 					if (a.Length > 1)
-						Show(Target(a, 0, out _).transform, shown);
+					{
+						Transform shownRoot = Target(a, 0, out _).transform;
+						shown.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} at ({1:0.##}, {2:0.##})", shownRoot.name, shownRoot.position.x, shownRoot.position.y));
+						Show(shownRoot, shown);
+					}
 					else
 					{
 						foreach (GameObject root in Engine.RootObjects())
