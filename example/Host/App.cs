@@ -28,7 +28,7 @@ namespace Host
 			string[] a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (a.Length > 0)
 			{
-				try { Do(a, line, shown); }
+				try { Do(a, shown); }
 				catch (Exception e) { shown.AppendLine("error: " + e.Message); }
 			}
 			StringBuilder all = new StringBuilder();
@@ -37,7 +37,7 @@ namespace Host
 			return all.Append(shown).ToString();
 		}
 
-		static void Do(string[] a, string line, StringBuilder shown)
+		static void Do(string[] a, StringBuilder shown)
 		{
 			switch (a[0])
 			{
@@ -183,7 +183,7 @@ namespace Host
 				Show(t.GetChild(i), shown);
 		}
 
-		public static string Path(Transform t)
+		static string Path(Transform t)
 		{
 			return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 		}

@@ -20,11 +20,9 @@ namespace Host
 			return Obj(name, parent).AddComponent<T>();
 		}
 
-		public static UILabel Label(string name, GameObject parent, string text = "")
+		public static UILabel Label(string name, GameObject parent)
 		{
-			UILabel l = Add<UILabel>(name, parent);
-			l.text = text;
-			return l;
+			return Add<UILabel>(name, parent);
 		}
 
 		public static UISprite Sprite(string name, GameObject parent, string sprite, bool active = true)
@@ -49,6 +47,24 @@ namespace Host
 				d.parameters[i].value = args[i];
 			EventDelegate.Add(button.GetComponent<UIButton>().onClick, d);
 			return button;
+		}
+
+		// A hidden popup with a button `button` that calls target.method; the caller adds what else it holds.
+		public static GameObject Popup(string name, GameObject parent, string button, MonoBehaviour target, string method)
+		{
+			GameObject popup = Obj(name, parent);
+			Button(button, popup, target, method);
+			popup.SetActive(false);
+			return popup;
+		}
+
+		// The level's floor: a solid collider tagged "Ground" (what the heroes land on), its top at y.
+		public static void Ground(float y, float width)
+		{
+			GameObject g = Obj("Ground");
+			g.tag = "Ground";
+			g.transform.position = new Vector3(0, y - 0.5f, 0);
+			g.AddComponent<BoxCollider>().size = new Vector3(width, 1, 1);
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace Host
 		public static GameObject Player;         // the Photon player, a Resource under its name
 		public static GameObject[] Users;        // ConnectServer.UserPrefabs, one per avatar type
 		public static GameObject NetHero;        // NetworkManager.HeroPrefab
-		public static Sprite[] CharIcons = new Sprite[16], WeaponIcons = new Sprite[31];
+		public static Sprite[] CharIcons = new Sprite[16];  // StatusManager.Players
 
 		static readonly string[] Attacks = { "atk1_axe", "atk1_bamboo", "atk1_bazooka", "atk1_bow", "atk1_chainsaw", "atk2_chainsaw",
 			"atk3_chainsaw", "atk1_club", "atk1_dagger", "atk1_grenade", "atk1_handgun", "atk1_mace", "atk1_rifle", "atk1_shotgun",
@@ -20,7 +20,7 @@ namespace Host
 			"atk1_speargun", "atk1_toyhammer", "atk1_trident", "atk1_whip", "atk1_cuttingspear", "atk2_cuttingspear",
 			"atk3_cuttingspear", "atk1_lightsaber", "atk2_lightsaber", "atk3_lightsaber", "atk1_scythe" };
 
-		public static Sprite Art(string name)
+		static Sprite Art(string name)
 		{
 			return new Sprite { name = name };
 		}
@@ -97,9 +97,7 @@ namespace Host
 			Hero hero = p.AddComponent<Hero>();
 			Child("Name", p, 0, 1.8f).AddComponent<TextMesh>();
 			GameObject canvas = Child("Canvas", p, 0, 1.6f);
-			Image gauge = Child("Gauge", canvas).AddComponent<Image>();
-			gauge.sprite = Art("gauge_energy");
-			gauge.fillAmount = 1;
+			Child("Gauge", canvas).AddComponent<Image>().fillAmount = 1;
 			hero.rankImg = Child("Rank", canvas, 0, 0.4f).AddComponent<Image>();
 			hero.rankImg.enabled = false;
 			hero.rankSprites = new[] { Art("rank_1"), Art("rank_2"), Art("rank_3") };
@@ -136,7 +134,6 @@ namespace Host
 			foreach (string n in new[] { "Bullet", "Sniper", "Handgun", "BowArrow", "Shotgun", "LongBowArrow", "Blowgun", "Speargun", "Raygun" })
 			{
 				GameObject b = Child(n, bullets, 0.6f, 0.8f, false);
-				b.AddComponent<SpriteRenderer>().sprite = Art("bullet_" + n.ToLower());
 				Box2(b, 0, 0, 0.3f, 0.15f);
 				b.AddComponent<Bullet>();
 			}
@@ -174,10 +171,9 @@ namespace Host
 
 		static void Make()
 		{
+			// The icons under ui/char_icon and ui/weapon_icon are Resources.Load's placeholders, named as they are.
 			for (int i = 0; i < 16; i++)
-				Engine.RegisterResource("ui/char_icon/btl_player_cha" + (i + 1), CharIcons[i] = Art("btl_player_cha" + (i + 1)));
-			for (int i = 0; i < 31; i++)
-				Engine.RegisterResource("ui/weapon_icon/weapon" + (i + 1), WeaponIcons[i] = Art("weapon" + (i + 1)));
+				CharIcons[i] = Art("btl_player_cha" + (i + 1));
 
 			HeroBodies = new GameObject[16];
 			for (int i = 0; i < 16; i++)

@@ -66,7 +66,6 @@ static class Program
 					Buffer.BlockCopy(buffer, size, buffer, 0, len);
 					if (!Handle(c, msg)) { Leave(c); return; }
 				}
-				if (len == buffer.Length) len = 0;
 			}
 		}
 		catch (Exception) { }

@@ -30,7 +30,7 @@ namespace GameSparks.Api.Requests
 {
     public class DeviceAuthenticationRequest : GSTypedRequest<DeviceAuthenticationRequest, AuthenticationResponse>
     {
-        public DeviceAuthenticationRequest() : base("DeviceAuthenticationRequest") { request.AddString("deviceOS", "ANDROID"); }
+        public DeviceAuthenticationRequest() : base("DeviceAuthenticationRequest") { }
 
         protected override GSTypedResponse BuildResponse(GSObject response) { return new AuthenticationResponse(response); }
     }

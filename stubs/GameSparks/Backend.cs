@@ -23,8 +23,7 @@ namespace GameSparks
         // The live data: read from GAMESPARKS_DATA or stubs/GameSparks/backend.json on first use after each Engine reset.
         public static JObject Data
         {
-            get { if (data == null) Reset(); return data; }
-            set { data = value; }
+            get { if (data == null) Load(); return data; }
         }
 
         static Backend()
@@ -33,7 +32,7 @@ namespace GameSparks
             Engine.Frame += Tick;
         }
 
-        public static void Reset()
+        static void Load()
         {
             string file = DataFile();
             if (file == null) Debug.Log("GameSparks backend: no data file (stubs/GameSparks/backend.json or GAMESPARKS_DATA)");

@@ -59,11 +59,8 @@ namespace GameSparks.Core
     {
         protected GSData response;
         public GSTypedResponse(GSData response) { this.response = response ?? new GSData(); }
-        public bool HasErrors { get { return Errors != null; } }
-        public GSData Errors { get { return response.GetGSData("error"); } }
+        public bool HasErrors { get { return response.GetGSData("error") != null; } }
         public GSData ScriptData { get { return response.GetGSData("scriptData"); } }
-        public string JSONString { get { return response.JSON; } }
-        public GSData BaseData { get { return response; } }
     }
 
     public abstract class GSTypedRequest<TRequest, TResponse> where TResponse : GSTypedResponse
@@ -83,7 +80,6 @@ namespace GameSparks.Core
     public interface IGameSparksTimer
     {
         void Initialize(int interval, Action callback);
-        void Trigger();
         void Stop();
     }
 
@@ -95,7 +91,6 @@ namespace GameSparks.Core
         void Open();
         void Send(string message);
         void Close();
-        GameSparksWebSocketState State { get; }
     }
 
     public static class GameSparksUtil
@@ -112,7 +107,6 @@ namespace GameSparks.Core
     {
         public static Action<bool> GameSparksAvailable;
         public static bool Available { get; private set; }
-        public static bool Authenticated { get; private set; }
 
         static PlatformBase platform;
         static IGameSparksWebSocket socket;
@@ -126,7 +120,7 @@ namespace GameSparks.Core
         static void Clear()
         {
             GameSparksAvailable = null;
-            Available = Authenticated = false;
+            Available = false;
             platform = null; socket = null; keepAlive = null; Timers.Current = null;
             pending.Clear(); queued.Clear();
             Api.Messages.SessionTerminatedMessage.Listener = null;
@@ -150,14 +144,13 @@ namespace GameSparks.Core
             IGameSparksWebSocket s = socket;
             socket = null; keepAlive = null;
             if (s != null) s.Close();
-            if (notify) SetAvailable(false); else Available = Authenticated = false;
+            if (notify) SetAvailable(false); else Available = false;
         }
 
         static void SetAvailable(bool value)
         {
             if (Available == value) return;
             Available = value;
-            if (!value) Authenticated = false;
             if (GameSparksAvailable != null) GameSparksAvailable(value);
         }
 
@@ -192,7 +185,6 @@ namespace GameSparks.Core
             }
             if (cls == ".SessionTerminatedMessage")
             {
-                Authenticated = false;
                 if (Api.Messages.SessionTerminatedMessage.Listener != null)
                     Api.Messages.SessionTerminatedMessage.Listener(new Api.Messages.SessionTerminatedMessage(new GSData(msg)));
                 return;
@@ -200,7 +192,6 @@ namespace GameSparks.Core
             string id = (string)msg["requestId"];
             if (id == null || !pending.TryGetValue(id, out Action<JObject> callback)) return;
             pending.Remove(id);
-            if (cls == ".AuthenticationResponse" && msg["error"] == null) Authenticated = true;
             callback(msg);
         }
     }

@@ -78,8 +78,6 @@ namespace GameSparks.Platforms
             callback();
         }
 
-        public void Trigger() { if (callback != null) callback(); }
-
         public void Stop()
         {
             callback = null;
@@ -97,7 +95,7 @@ namespace GameSparks.Platforms
         Action closed, opened;
         Backend.Connection connection;
 
-        public GameSparksWebSocketState State { get; private set; }
+        GameSparksWebSocketState State;
 
         static GameSparksWebSocket()
         {
@@ -128,9 +126,8 @@ namespace GameSparks.Platforms
         public void Close()
         {
             if (State == GameSparksWebSocketState.Closed) return;
-            State = GameSparksWebSocketState.Closed;
             connection.Close();
-            Later(() => { live.Remove(this); if (closed != null) closed(); });
+            Drop();
         }
 
         void Drop() { if (State != GameSparksWebSocketState.Closed) { State = GameSparksWebSocketState.Closed; Later(() => { live.Remove(this); if (closed != null) closed(); }); } }

@@ -6,10 +6,9 @@ public static class LocalNotification
 {
 	public class Action
 	{
-		public string Identifier, Title;
+		public string Identifier;
 		public bool Foreground = true;
-		public MonoBehaviour Handler;
-		public Action(string identifier, string title, MonoBehaviour handler) { Identifier = identifier; Title = title; Handler = handler; }
+		public Action(string identifier, string title, MonoBehaviour handler) { Identifier = identifier; }
 	}
 
 	public class Scheduled

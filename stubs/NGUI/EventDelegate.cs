@@ -24,9 +24,6 @@ public class EventDelegate
 	public EventDelegate(Callback call) { mCallback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
 
-	public MonoBehaviour target => mTarget;
-	public string methodName => mMethodName;
-
 	public Parameter[] parameters
 	{
 		get { Cache(); return mParameters; }
@@ -37,10 +34,8 @@ public class EventDelegate
 		if (mParameters != null) return;
 		if (mCallback == null && !ReferenceEquals(mTarget, null) && !string.IsNullOrEmpty(mMethodName))
 		{
-			const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-			for (Type t = mTarget.GetType(); t != null && mMethod == null; t = t.BaseType)
-				foreach (var m in t.GetMethods(all))
-					if (m.Name == mMethodName) { mMethod = m; break; }
+			MethodInfo[] ms = Engine.Methods(mTarget.GetType(), mMethodName);
+			if (ms.Length > 0) mMethod = ms[0];
 		}
 		var ps = mMethod != null ? mMethod.GetParameters() : new ParameterInfo[0];
 		mParameters = new Parameter[ps.Length];
@@ -83,13 +78,6 @@ public class EventDelegate
 		if (list == null || ev == null) return;
 		foreach (var d in list) if (ev.Equals(d)) return;
 		list.Add(ev);
-	}
-
-	public static void Set(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null) return;
-		list.Clear();
-		Add(list, ev);
 	}
 
 	public static void Execute(List<EventDelegate> list)

@@ -4,14 +4,13 @@ using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
 {
-	public enum State { Normal, Hover, Pressed, Disabled }
+	public enum State { Normal, Pressed }
 
 	public State state { get; set; }
 }
 
 public class UIButton : UIButtonColor
 {
-	public static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	public bool isEnabled
@@ -23,10 +22,7 @@ public class UIButton : UIButtonColor
 	// A tap: the host sends "OnClick" to the button's GameObject.
 	protected virtual void OnClick()
 	{
-		if (current != null || !isEnabled) return;
-		current = this;
-		try { EventDelegate.Execute(onClick); }
-		finally { current = null; }
+		if (isEnabled) EventDelegate.Execute(onClick);
 	}
 
 	public override string Describe() => enabled ? null : "disabled";

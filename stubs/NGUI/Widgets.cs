@@ -47,7 +47,7 @@ public class UISlider : MonoBehaviour
 public class TweenPosition : MonoBehaviour
 {
 	public Vector3 from, to;
-	public float duration = 1f, delay;
+	public float duration = 1f;
 	float elapsed;
 
 	public void ResetToBeginning()
@@ -61,8 +61,7 @@ public class TweenPosition : MonoBehaviour
 	void Update()
 	{
 		elapsed += Time.deltaTime;
-		if (elapsed < delay) return;
-		float f = duration <= 0 || elapsed - delay + 1e-4f >= duration ? 1f : Mathf.Clamp01((elapsed - delay) / duration);
+		float f = duration <= 0 || elapsed + 1e-4f >= duration ? 1f : Mathf.Clamp01(elapsed / duration);
 		transform.localPosition = Vector3.Lerp(from, to, f);
 		if (f >= 1f) enabled = false;
 	}

@@ -10,9 +10,7 @@ public static class PhotonNetwork
 {
     internal class Room
     {
-        public string Name;
         public int MaxPlayers;
-        public int NextId = 1;
         public readonly List<PhotonPlayer> Players = new List<PhotonPlayer>();
         public bool Open { get { return Players.Count > 0 && (MaxPlayers <= 0 || Players.Count < MaxPlayers); } }
     }
@@ -24,7 +22,6 @@ public static class PhotonNetwork
     static readonly List<PhotonView> views = new List<PhotonView>();
     static readonly List<KeyValuePair<int, Action>> queue = new List<KeyValuePair<int, Action>>();
     static bool connecting;
-    static int viewCount;
 
     static PhotonNetwork()
     {
@@ -37,12 +34,11 @@ public static class PhotonNetwork
     {
         rooms.Clear(); views.Clear(); queue.Clear(); PhotonRemote.Clear();
         current = null; lastPrefab = null; lastData = null;
-        connecting = false; connected = false; automaticallySyncScene = false; viewCount = 0;
-        LocalPlayer = new PhotonPlayer(true, -1, "");
+        connecting = false; connected = false; automaticallySyncScene = false;
+        LocalPlayer = new PhotonPlayer(true, "");
     }
 
     internal static PhotonPlayer LocalPlayer { get; private set; }
-    internal static bool IsMasterClient { get { return current != null && current.Players.Count > 0 && current.Players[0] == LocalPlayer; } }
 
     public static bool automaticallySyncScene;
     public static bool connected { get; private set; }
@@ -78,10 +74,9 @@ public static class PhotonNetwork
         if (!CanEnter("CreateRoom")) return false;
         Later(() =>
         {
-            var room = new Room { Name = roomName ?? Guid.NewGuid().ToString(), MaxPlayers = roomOptions == null ? 0 : roomOptions.maxPlayers };
+            var room = new Room { MaxPlayers = roomOptions == null ? 0 : roomOptions.maxPlayers };
             rooms.Add(room);
             Enter(room);
-            Send("OnCreatedRoom");
             Send("OnJoinedRoom");
         });
         return true;
@@ -96,7 +91,6 @@ public static class PhotonNetwork
 
     static void Enter(Room room)
     {
-        LocalPlayer.ID = room.NextId++;
         room.Players.Add(LocalPlayer);
         current = room;
     }
@@ -131,10 +125,9 @@ public static class PhotonNetwork
         {
             v.owner = owner;
             v.instantiationData = data;
-            v.viewID = Math.Max(owner.ID, 0) * 1000 + ++viewCount;
             views.Add(v);
         }
-        var info = new PhotonMessageInfo(owner, vs[0]);
+        var info = new PhotonMessageInfo(owner);
         foreach (var mb in go.GetComponents<UnityEngine.MonoBehaviour>()) Call(mb, "OnPhotonInstantiate", new object[] { info }, false);
         return go;
     }
@@ -144,35 +137,32 @@ public static class PhotonNetwork
         args = args ?? new object[0];
         bool found = false;
         foreach (var mb in view.GetComponents<UnityEngine.MonoBehaviour>())
-            found |= Call(mb, method, args, true, new PhotonMessageInfo(sender, view));
-        if (!found) Debug.LogError("PhotonView with ID " + view.viewID + " has no method \"" + method + "\" marked with the [PunRPC] property! Args: " + args.Length);
+            found |= Call(mb, method, args, true, new PhotonMessageInfo(sender));
+        if (!found) Debug.LogError("PhotonView on " + view.name + " has no method \"" + method + "\" marked with the [PunRPC] property! Args: " + args.Length);
     }
 
     internal static void Serialize(PhotonView view, PhotonStream stream, PhotonPlayer sender)
     {
         foreach (var mb in view.GetComponents<UnityEngine.MonoBehaviour>())
-            Call(mb, "OnPhotonSerializeView", new object[] { stream, new PhotonMessageInfo(sender, view) }, false);
+            Call(mb, "OnPhotonSerializeView", new object[] { stream, new PhotonMessageInfo(sender) }, false);
     }
 
-    // Runs `name` on mb with args; an RPC needs [PunRPC] and may take a trailing PhotonMessageInfo;
-    // a callback may also take no parameter at all.
+    // Runs `name` on mb with args; an RPC needs [PunRPC] and may take a trailing PhotonMessageInfo.
     static bool Call(UnityEngine.MonoBehaviour mb, string name, object[] args, bool rpc, PhotonMessageInfo info = default(PhotonMessageInfo))
     {
-        for (Type t = mb.GetType(); t != null && t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType)
-            foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (m.Name != name || (rpc && !m.IsDefined(typeof(PunRPC), true))) continue;
-                ParameterInfo[] ps = m.GetParameters();
-                object[] a;
-                if (ps.Length == args.Length) a = (object[])args.Clone();
-                else if (rpc && ps.Length == args.Length + 1 && ps[ps.Length - 1].ParameterType == typeof(PhotonMessageInfo)) { a = new object[ps.Length]; args.CopyTo(a, 0); a[args.Length] = info; }
-                else if (!rpc && ps.Length == 0) a = null;
-                else continue;
-                for (int i = 0; a != null && i < a.Length; i++) a[i] = Convert(a[i], ps[i].ParameterType);
-                try { m.Invoke(mb, a); }
-                catch (Exception e) { Engine.Tell("Exception: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e)); }
-                return true;
-            }
+        foreach (MethodInfo m in Engine.Methods(mb.GetType(), name))
+        {
+            if (rpc && !m.IsDefined(typeof(PunRPC), true)) continue;
+            ParameterInfo[] ps = m.GetParameters();
+            object[] a;
+            if (ps.Length == args.Length) a = (object[])args.Clone();
+            else if (rpc && ps.Length == args.Length + 1 && ps[ps.Length - 1].ParameterType == typeof(PhotonMessageInfo)) { a = new object[ps.Length]; args.CopyTo(a, 0); a[args.Length] = info; }
+            else continue;
+            for (int i = 0; i < a.Length; i++) a[i] = Convert(a[i], ps[i].ParameterType);
+            try { m.Invoke(mb, a); }
+            catch (Exception e) { Engine.Fail(e); }
+            return true;
+        }
         return false;
     }
 
@@ -192,7 +182,7 @@ public static class PhotonNetwork
         var due = queue.FindAll(q => q.Key < Engine.FrameCount);
         queue.RemoveAll(q => q.Key < Engine.FrameCount);
         foreach (var q in due)
-            try { q.Value(); } catch (Exception e) { Engine.Tell("Exception: " + e); }
+            try { q.Value(); } catch (Exception e) { Engine.Fail(e); }
         views.RemoveAll(v => v == null);
         foreach (PhotonView v in views.ToArray())
             if (v != null && v.isMine && v.gameObject.activeInHierarchy) Serialize(v, new PhotonStream(true, null), LocalPlayer);

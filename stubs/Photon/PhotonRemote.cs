@@ -25,9 +25,9 @@ public static class PhotonRemote
     {
         if (Find(name) != null) { Engine.Tell("remote: " + name + " is already in a room"); return; }
         PhotonNetwork.Room room = PhotonNetwork.current ?? PhotonNetwork.rooms.Find(r => r.Open);
-        if (room == null) PhotonNetwork.rooms.Add(room = new PhotonNetwork.Room { Name = name + "'s room" });
+        if (room == null) PhotonNetwork.rooms.Add(room = new PhotonNetwork.Room());
         if (room.MaxPlayers > 0 && room.Players.Count >= room.MaxPlayers) { Engine.Tell("remote: the room is full"); return; }
-        var r = new Remote { Player = new PhotonPlayer(false, room.NextId++, name), Room = room, Type = type, Weapon = weapon, Energy = energy };
+        var r = new Remote { Player = new PhotonPlayer(false, name), Room = room, Type = type, Weapon = weapon, Energy = energy };
         room.Players.Add(r.Player);
         remotes.Add(r);
         if (room != PhotonNetwork.current) return;
@@ -59,7 +59,6 @@ public static class PhotonRemote
         r.Room.Players.Remove(r.Player);
         if (r.Room.Players.Count == 0) PhotonNetwork.rooms.Remove(r.Room);
         if (r.Copy != null) Object.Destroy(r.Copy);
-        if (r.Room == PhotonNetwork.current) PhotonNetwork.Later(() => PhotonNetwork.Send("OnPhotonPlayerDisconnected", r.Player));
     }
 
     // Copies of the players already in our room come once the game has instantiated its own player prefab here.

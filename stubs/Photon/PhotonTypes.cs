@@ -15,32 +15,26 @@ namespace Photon
         public virtual void OnConnectedToMaster() { }
         public virtual void OnDisconnectedFromPhoton() { }
         public virtual void OnPhotonRandomJoinFailed(object[] codeAndMsg) { }
-        public virtual void OnCreatedRoom() { }
         public virtual void OnJoinedRoom() { }
-        public virtual void OnLeftRoom() { }
-        public virtual void OnPhotonPlayerConnected(PhotonPlayer newPlayer) { }
-        public virtual void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer) { }
     }
 }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, Others, AllBuffered, AllViaServer }
 
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
 
 public class PhotonPlayer
 {
-    public PhotonPlayer(bool isLocal, int id, string name) { IsLocal = isLocal; ID = id; NickName = name; }
+    public PhotonPlayer(bool isLocal, string name) { IsLocal = isLocal; NickName = name; }
     public string NickName { get; set; }
-    public int ID { get; internal set; }
     public bool IsLocal { get; private set; }
 }
 
 public struct PhotonMessageInfo
 {
     public readonly PhotonPlayer sender;
-    public readonly PhotonView photonView;
-    public PhotonMessageInfo(PhotonPlayer player, PhotonView view) { sender = player; photonView = view; }
+    public PhotonMessageInfo(PhotonPlayer player) { sender = player; }
 }
 
 public class PhotonStream
@@ -53,7 +47,6 @@ public class PhotonStream
         data = incoming == null ? new List<object>() : new List<object>(incoming);
     }
     public bool isWriting { get; private set; }
-    public bool isReading { get { return !isWriting; } }
     public void SendNext(object obj) { if (isWriting) data.Add(obj); else Debug.LogError("Error: you cannot write/send to this stream as it's not writing!"); }
     public object ReceiveNext()
     {
@@ -71,7 +64,6 @@ public class TypedLobby { }
 
 public class PhotonView : UnityEngine.MonoBehaviour
 {
-    public int viewID;
     public object[] instantiationData;
     public PhotonPlayer owner;
     public bool isMine { get { return owner != null && owner.IsLocal; } }
@@ -79,12 +71,11 @@ public class PhotonView : UnityEngine.MonoBehaviour
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
         // The other clients are not in this process: what goes to Others is told to the host.
-        if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered)
+        if (target == PhotonTargets.Others)
         {
             UnityEngine.Engine.Tell("rpc to others: " + methodName + " " + string.Join(" ", parameters));
             return;
         }
-        if (target == PhotonTargets.MasterClient && !PhotonNetwork.IsMasterClient) return;
         PhotonNetwork.ExecuteRpc(this, methodName, parameters, PhotonNetwork.LocalPlayer);
     }
 }

@@ -32,7 +32,6 @@ namespace Spine
 		}
 
 		public string Name => name;
-		public float Duration => duration;
 	}
 
 	public class TrackEntry

@@ -4,22 +4,16 @@ using UnityEngine;
 
 namespace Spine.Unity
 {
-	// Placeholder skeleton data: the listed animations, and for any other name one of 0.5 s;
-	// an "atk" animation carries the "start" event at 0.1 s and "fire" at 0.2 s.
+	// Placeholder skeleton data: every animation lasts 0.5 s; an "atk" animation carries the "start" event at 0.1 s and "fire" at 0.2 s.
 	public class SkeletonDataAsset
 	{
-		public List<Spine.Animation> animations = new List<Spine.Animation>();
-
 		public Spine.Animation FindAnimation(string name)
 		{
 			if (string.IsNullOrEmpty(name)) return null;
-			foreach (var a in animations) if (a.name == name) return a;
-			return Default(name);
+			return name.Contains("atk")
+				? new Spine.Animation(name, 0.5f, new Spine.Event(0.1f, new EventData("start")), new Spine.Event(0.2f, new EventData("fire")))
+				: new Spine.Animation(name, 0.5f);
 		}
-
-		public static Spine.Animation Default(string name) => name.Contains("atk")
-			? new Spine.Animation(name, 0.5f, new Spine.Event(0.1f, new EventData("start")), new Spine.Event(0.2f, new EventData("fire")))
-			: new Spine.Animation(name, 0.5f);
 	}
 
 	public class SkeletonAnimation : MonoBehaviour
@@ -34,8 +28,8 @@ namespace Spine.Unity
 
 		public void Initialize(bool overwrite)
 		{
-			if (_state != null && !overwrite) return;
-			_state = new Spine.AnimationState(n => skeletonDataAsset != null ? skeletonDataAsset.FindAnimation(n) : SkeletonDataAsset.Default(n));
+			if ((_state != null && !overwrite) || skeletonDataAsset == null) return;
+			_state = new Spine.AnimationState(skeletonDataAsset.FindAnimation);
 			if (!string.IsNullOrEmpty(AnimationName)) _state.SetAnimation(0, AnimationName, loop);
 		}
 

@@ -97,8 +97,7 @@ namespace TapjoyUnity
 
 	public class TJActionRequest
 	{
-		public bool IsCompleted { get; private set; }
-		public void Completed() { IsCompleted = true; }
+		public void Completed() { }
 	}
 
 	public class TJPlacement

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine.Advertisements
 {
-	public enum ShowResult { Failed, Skipped, Finished }
+	public enum ShowResult { Failed, Finished }
 
 	public class ShowOptions
 	{
@@ -12,21 +12,18 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static string GameId { get; private set; }
 		public static bool isInitialized { get; private set; }
 		public static bool NoFill; // a test's own call: no ad to show
 
-
 		static Advertisement()
 		{
-			Engine.Resetting += () => { GameId = null; isInitialized = false; NoFill = false; };
+			Engine.Resetting += () => { isInitialized = false; NoFill = false; };
 		}
 
 		public static bool isSupported { get { return true; } }
 
 		public static void Initialize(string gameId, bool testMode)
 		{
-			GameId = gameId;
 			isInitialized = true;
 		}
 

@@ -10,18 +10,14 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         float started = float.NegativeInfinity, playing;
-        AudioClip oneShot;
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
         public bool loop { get; set; }
         public bool isPlaying { get { return enabled && gameObject.activeInHierarchy && (loop && playing > 0 || Time.time < started + playing); } }
         public void Play() { if (clip == null) return; started = Time.time; playing = clip.length; }
-        public void PlayOneShot(AudioClip c) { oneShot = c; }
-        public void Stop() { playing = 0; }
         public override string Describe()
         {
-            return "clip " + (clip != null ? clip.name : "none") + " volume " + volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + (mute ? " muted" : "") + (isPlaying ? " playing" : "") + (oneShot != null ? " one shot " + oneShot.name : "");
+            return "clip " + (clip != null ? clip.name : "none") + " volume " + volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + (isPlaying ? " playing" : "");
         }
     }
 }

@@ -5,9 +5,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForSeconds { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+    public sealed class WaitForEndOfFrame { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -22,7 +21,7 @@ namespace UnityEngine
         public override bool keepWaiting { get { return Time.realtimeSinceStartup < until - 1e-5f; } }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator root;
@@ -38,7 +37,7 @@ namespace UnityEngine
     internal static class Coroutines
     {
         static readonly List<Coroutine> all = new List<Coroutine>();
-        class Call { public MonoBehaviour owner; public string method; public float at, rate; public int frame; }
+        class Call { public MonoBehaviour owner; public string method; public float at; public int frame; }
         static readonly List<Call> invokes = new List<Call>();
 
         internal static void Reset() { all.Clear(); invokes.Clear(); }
@@ -112,26 +111,17 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float rate)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float time)
         {
-            invokes.Add(new Call { owner = mb, method = method, at = Time.time + time, rate = rate, frame = Engine.FrameCount });
-        }
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
-        {
-            invokes.RemoveAll(c => c.owner == (object)mb && (method == null || c.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return invokes.Exists(c => c.owner == (object)mb && (method == null || c.method == method));
+            invokes.Add(new Call { owner = mb, method = method, at = Time.time + time, frame = Engine.FrameCount });
         }
         internal static void RunInvokes()
         {
             foreach (Call c in invokes.ToArray())
             {
-                if (!invokes.Contains(c)) continue;
                 if (c.owner == null || c.owner.destroyed) { invokes.Remove(c); continue; }
                 if (c.frame >= Engine.FrameCount || Time.time < c.at - 1e-5f) continue;
-                if (c.rate > 0) { c.at += c.rate; c.frame = Engine.FrameCount; } else invokes.Remove(c);
+                invokes.Remove(c);
                 Engine.Call0(c.owner, c.method);
             }
         }

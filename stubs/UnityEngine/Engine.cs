@@ -18,7 +18,6 @@ namespace UnityEngine
         internal static SceneData active = new SceneData { name = "", buildIndex = -1, loaded = true };
         internal static SceneData dontDestroy = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
         internal static SceneData building;
-        internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, KeyValuePair<int, Action>> scenes = new Dictionary<string, KeyValuePair<int, Action>>();
         static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
@@ -31,14 +30,12 @@ namespace UnityEngine
         public static int FrameCount { get; private set; }
         public static event Action FixedStep;
         public static event Action Frame;
-        public static event Action<string> Output;
         public static event Action Resetting;
         public static List<string> Told { get { return told; } }
 
         public static void Tell(string line)
         {
             told.Add(line);
-            Output?.Invoke(line);
         }
         internal static void Fail(Exception e)
         {
@@ -48,11 +45,6 @@ namespace UnityEngine
 
         // ---- scenes and assets
         public static void RegisterScene(string name, int buildIndex, Action build) { scenes[name] = new KeyValuePair<int, Action>(buildIndex, build); }
-        internal static string SceneName(int index)
-        {
-            foreach (var kv in scenes) if (kv.Value.Key == index) return kv.Key;
-            return null;
-        }
         internal static bool HasScene(string name) { return name != null && scenes.ContainsKey(name); }
         public static void LoadScene(string name)
         {
@@ -115,13 +107,17 @@ namespace UnityEngine
             l.Add(g);
             foreach (Transform c in g.transform.children) AddActive(c.go, l);
         }
-        public static List<MonoBehaviour> ActiveBehaviours()
+        // Kept between calls: a behaviour joins the active set only through Activate or EnabledChanged, which drop the list;
+        // one that leaves it stays listed until then, so callers check each entry as they reach it.
+        static List<MonoBehaviour> activeList;
+        static List<MonoBehaviour> ActiveBehaviours()
         {
+            if (activeList != null) return activeList;
             var l = new List<MonoBehaviour>();
             foreach (GameObject g in AllActive())
                 foreach (Component c in g.comps)
                     if (c is MonoBehaviour mb && mb.isEnabled && !mb.destroyed) l.Add(mb);
-            return Sort(l);
+            return activeList = Sort(l);
         }
         static readonly Dictionary<Type, int> orders = new Dictionary<Type, int>();
         internal static int Order(Type t)
@@ -145,6 +141,7 @@ namespace UnityEngine
         }
         internal static void Activate(List<Component> list)
         {
+            activeList = null;
             foreach (MonoBehaviour mb in Sort(list.OfType<MonoBehaviour>().ToList()))
             {
                 if (mb.destroyed || !mb.go.activeInHierarchy) continue;
@@ -164,6 +161,7 @@ namespace UnityEngine
         }
         internal static void EnabledChanged(Behaviour b)
         {
+            activeList = null;
             if (!(b is MonoBehaviour mb) || mb.go == null || !mb.go.activeInHierarchy) return;
             if (mb.isEnabled && !mb.awoken) { Activate(new List<Component> { mb }); return; }
             if (mb.isEnabled && !mb.onEnabled) { mb.onEnabled = true; Call0(mb, "OnEnable"); }
@@ -191,7 +189,6 @@ namespace UnityEngine
                 {
                     if (mb.onEnabled) { mb.onEnabled = false; Call0(mb, "OnDisable"); }
                     if (mb.awoken && !mb.destroyed) Call0(mb, "OnDestroy");
-                    behaviours.Remove(mb);
                 }
                 c.go?.comps.Remove(c);
                 c.destroyed = true;
@@ -201,11 +198,7 @@ namespace UnityEngine
         static void Kill(GameObject go)
         {
             go.destroyed = true;
-            foreach (Component c in go.comps)
-            {
-                c.destroyed = true;
-                if (c is MonoBehaviour mb) behaviours.Remove(mb);
-            }
+            foreach (Component c in go.comps) c.destroyed = true;
             foreach (Transform t in go.transform.children.ToArray()) Kill(t.go);
         }
 
@@ -262,30 +255,18 @@ namespace UnityEngine
                 foreach (Component c in g.comps.ToArray())
                     if (c is MonoBehaviour mb && !mb.destroyed) Call(mb, method, arg, hasArg);
         }
-        public static void ApplicationPause(bool paused)
-        {
-            foreach (GameObject g in AllActive())
-                foreach (Component c in g.comps.ToArray())
-                    if (c is MonoBehaviour mb && !mb.destroyed)
-                        foreach (MethodInfo m in Methods(mb.GetType(), "OnApplicationPause"))
-                            if (m.GetParameters().Length == 1) { try { m.Invoke(mb, new object[] { paused }); } catch (Exception e) { Fail(e); } break; }
-        }
+        public static void ApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused, true); }
 
         // ---- the frame loop
         public static void Frames(int n) { for (int i = 0; i < n; i++) Step(); }
-        public static void Step()
+        static void Step()
         {
             FrameCount++;
             Time.Advance();
             Input.Advance();
             StartPass();
-            Time.fixedAccum += Time.deltaTime;
-            while (Time.fixedAccum >= Time.fixedDeltaTime - 1e-5f)
-            {
-                Time.fixedAccum -= Time.fixedDeltaTime;
-                Each("FixedUpdate", true);
-                Guard(FixedStep);
-            }
+            Each("FixedUpdate", true);   // frames and fixed steps are both FrameTime long: one fixed step a frame
+            Guard(FixedStep);
             StartPass();
             Each("Update", true);
             foreach (AsyncOperation op in asyncOps.ToArray()) op.Tick();
@@ -343,13 +324,11 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject r in RootObjects()) Kill(r);
-            foreach (MonoBehaviour mb in behaviours) mb.destroyed = true;
-            behaviours.Clear();
             active = new SceneData { name = "", buildIndex = -1, loaded = true };
             dontDestroy = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
             building = null; BuildingAsset = false;
             destroyQueue.Clear(); scenes.Clear(); resources.Clear(); told.Clear(); asyncOps.Clear();
-            pendingScene = null; pendingOp = null;
+            pendingScene = null; pendingOp = null; activeList = null;
             FrameCount = 0;
             Time.Reset(); Input.Reset(); Coroutines.Reset(); PlayerPrefs.Load();
             GUILayout.Drawn.Clear();

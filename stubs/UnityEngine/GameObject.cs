@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> comps = new List<Component>();
@@ -13,16 +11,13 @@ namespace UnityEngine
         internal bool selfActive = true;
         Transform tr;
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, null) { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             tr = new Transform();
             tr.go = this;
             comps.Add(tr);
             Engine.AddRoot(this, Engine.BuildingAsset ? null : Engine.building ?? Engine.active);
-            if (components != null) foreach (Type t in components) AddComponent(t);
         }
 
         public Transform transform { get { return tr; } }
@@ -63,7 +58,6 @@ namespace UnityEngine
         {
             c.go = this;
             comps.Add(c);
-            if (c is MonoBehaviour mb) Engine.behaviours.Add(mb);
             c.Attached();
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -124,16 +118,14 @@ namespace UnityEngine
         }
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
-        public void SendMessage(string methodName) { Send(methodName, null, false, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { Send(methodName, value, true, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { Send(methodName, null, false, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { Send(methodName, value, true, options); }
-        void Send(string methodName, object value, bool hasArg, SendMessageOptions options)
+        public void SendMessage(string methodName) { Send(methodName, null, false, true); }
+        public void SendMessage(string methodName, object value) { Send(methodName, value, true, true); }
+        internal void Send(string methodName, object value, bool hasArg, bool requireReceiver)
         {
             bool any = false;
             foreach (Component c in comps.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed) any |= Engine.Call(mb, methodName, value, hasArg);
-            if (!any && options == SendMessageOptions.RequireReceiver)
+            if (!any && requireReceiver)
                 Engine.Tell("SendMessage " + methodName + " has no receiver!");
         }
         public static GameObject Find(string name)
@@ -166,15 +158,10 @@ namespace UnityEngine
             }
             return g != null && g.activeInHierarchy ? g : null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
+        public static GameObject FindWithTag(string tag)
         {
             foreach (GameObject g in Engine.AllActive()) if (g.tag == tag) return g;
             return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.AllActive().FindAll(g => g.tag == tag).ToArray();
         }
     }
 
@@ -183,25 +170,14 @@ namespace UnityEngine
         internal GameObject go;
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go?.transform; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.tag == t; }
         public virtual string Describe() { return null; }
         internal virtual void Attached() { }
 
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component[] GetComponents(Type type) { return go.GetComponents(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) { return go.GetComponentInChildren(type, includeInactive); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public Component GetComponentInParent(Type type) { return go.GetComponentInParent(type); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
     }
 
     public class Behaviour : Component

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static partial class Engine
     {
-        internal static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot, bool worldStays)
+        internal static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -39,7 +39,6 @@ namespace UnityEngine
             {
                 t.parentT = parent;
                 parent.children.Add(t);
-                if (pos.HasValue || worldStays) { t.position = pos ?? st.position; t.rotation = rot ?? st.rotation; }
             }
             if (copy.activeInHierarchy) Activate(Collect(copy, false));
             return map[original];

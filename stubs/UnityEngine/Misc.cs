@@ -7,36 +7,21 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.Tell(message == null ? "Null" : message.ToString()); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Log(message); }
-        public static void LogWarning(object message, Object context) { Log(message); }
         public static void LogError(object message) { Log(message); }
-        public static void LogError(object message, Object context) { Log(message); }
         public static void LogException(Exception e) { Engine.Fail(e); }
         public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogErrorFormat(string format, params object[] args) { Log(string.Format(format, args)); }
     }
 
     public static class Time
     {
         public static float time { get; private set; }
-        public static float deltaTime { get; private set; } = Engine.FrameTime;
-        public static float realtimeSinceStartup { get; private set; }
-        public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
-        public static float timeScale { get; set; } = 1f;
-        internal static float fixedAccum;
-        internal static void Advance()
-        {
-            deltaTime = Engine.FrameTime * timeScale;
-            time += deltaTime;
-            realtimeSinceStartup += Engine.FrameTime;
-        }
-        internal static void Reset()
-        {
-            time = realtimeSinceStartup = fixedAccum = 0f;
-            timeScale = 1f; deltaTime = fixedDeltaTime = Engine.FrameTime;
-        }
+        public static float deltaTime { get { return Engine.FrameTime; } }
+        public static float realtimeSinceStartup { get { return time; } }   // game time never scales here
+        public static float fixedDeltaTime { get { return Engine.FrameTime; } }
+        internal static void Advance() { time += Engine.FrameTime; }
+        internal static void Reset() { time = 0f; }
     }
 
     public enum KeyCode
@@ -52,21 +37,18 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly Dictionary<KeyCode, int> held = new Dictionary<KeyCode, int>();
-        static HashSet<KeyCode> now = new HashSet<KeyCode>(), before = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> now = new HashSet<KeyCode>();
         internal static void Advance()
         {
-            before = now;
-            now = new HashSet<KeyCode>();
+            now.Clear();
             foreach (KeyCode k in new List<KeyCode>(held.Keys))
             {
                 if (held[k] > 0) { now.Add(k); held[k]--; }
                 if (held[k] <= 0) held.Remove(k);
             }
         }
-        internal static void Reset() { held.Clear(); now.Clear(); before.Clear(); }
+        internal static void Reset() { held.Clear(); now.Clear(); }
         public static bool GetKey(KeyCode key) { return now.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return now.Contains(key) && !before.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !now.Contains(key) && before.Contains(key); }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -75,7 +57,6 @@ namespace UnityEngine
     {
         public static string version { get { return "1.0"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isPlaying { get { return true; } }
         public static void OpenURL(string url) { Engine.Tell("open url: " + url); }
         public static void Quit() { Engine.Tell("quit"); }
     }
@@ -88,7 +69,6 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static Object Load(string path, Type type)
         {

@@ -41,7 +41,5 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) { return store.floats.TryGetValue(key, out float v) ? v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return store.strings.TryGetValue(key, out string v) ? v : defaultValue; }
         public static bool HasKey(string key) { return store.ints.ContainsKey(key) || store.floats.ContainsKey(key) || store.strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { Drop(key); Save(); }
-        public static void DeleteAll() { store = new Store(); Save(); }
     }
 }

@@ -21,29 +21,18 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material() { }
-        public Material(Material source) { if (source != null) { name = source.name; color = source.color; mainTextureOffset = source.mainTextureOffset; } }
-        public Color color { get; set; } = Color.white;
         public Vector2 mainTextureOffset { get; set; }
     }
 
     public class Renderer : Component
     {
-        [SerializeField] bool on = true;
-        Material instanced;
-        public bool enabled { get { return on; } set { on = value; } }
-        public Material sharedMaterial { get; set; }
-        public Material material
-        {
-            get { return instanced ?? (instanced = new Material(sharedMaterial) { name = (sharedMaterial?.name ?? "Default") + " (Instance)" }); }
-            set { instanced = value; sharedMaterial = value; }
-        }
+        public bool enabled { get; set; } = true;
+        public Material material { get; } = new Material();   // each renderer (and each copy) its own instance
     }
     public class MeshRenderer : Renderer { }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
         public override string Describe() { return sprite != null ? sprite.name : null; }
     }
 

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal string scene;
         bool queued;
@@ -37,14 +37,12 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static Scene GetActiveScene() { return new Scene(Engine.active); }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(Engine.SceneName(sceneBuildIndex) ?? "#" + sceneBuildIndex); }
         public static void LoadScene(string sceneName)
         {
             if (!Engine.HasScene(sceneName)) { Engine.Tell("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings"); return; }
             Engine.pendingScene = sceneName;
             Engine.pendingOp = null;
         }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(Engine.SceneName(sceneBuildIndex) ?? "#" + sceneBuildIndex); }
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             if (!Engine.HasScene(sceneName)) { Engine.Tell("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings"); return null; }

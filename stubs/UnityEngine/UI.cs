@@ -1,12 +1,7 @@
-// Stand-in for Unity's UI (UnityEngine.UI): Image, Text, InputField and their Graphic base; nothing is drawn.
+// Stand-in for Unity's UI (UnityEngine.UI): Image, Text and InputField; nothing is drawn.
 namespace UnityEngine.UI
 {
-    public class Graphic : MonoBehaviour
-    {
-        public Color color { get; set; } = Color.white;
-    }
-
-    public class Image : Graphic
+    public class Image : MonoBehaviour
     {
         public Sprite sprite { get; set; }
         public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
@@ -19,7 +14,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Text : Graphic
+    public class Text : MonoBehaviour
     {
         public string text { get; set; } = "";
         public override string Describe() { return string.IsNullOrEmpty(text) ? null : text; }

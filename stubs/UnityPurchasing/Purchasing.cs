@@ -7,10 +7,10 @@ using Newtonsoft.Json;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
-	public enum PurchaseProcessingResult { Complete, Pending }
-	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+	public enum ProductType { Consumable }
+	public enum PurchaseProcessingResult { Complete }
+	public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
+	public enum InitializationFailureReason { NoProductsAvailable }
 
 	public interface IPurchasingModule { }
 	public interface IExtensionProvider { }
@@ -37,7 +37,6 @@ namespace UnityEngine.Purchasing
 	public class ProductDefinition
 	{
 		public string id { get; internal set; }
-		public ProductType type { get; internal set; }
 	}
 
 	public class ProductMetadata
@@ -52,14 +51,11 @@ namespace UnityEngine.Purchasing
 		public ProductMetadata metadata { get; internal set; }
 		public bool availableToPurchase { get; internal set; }
 		public string receipt { get; internal set; }
-		public string transactionID { get; internal set; }
-		public bool hasReceipt { get { return receipt != null; } }
 	}
 
 	public class ProductCollection
 	{
 		internal readonly List<Product> list = new List<Product>();
-		public Product[] all { get { return list.ToArray(); } }
 		public Product WithID(string id) { return list.Find(p => p.definition.id == id); }
 	}
 
@@ -74,7 +70,7 @@ namespace UnityEngine.Purchasing
 		public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
-			defs.Add(new ProductDefinition { id = id, type = type });
+			defs.Add(new ProductDefinition { id = id });
 			return this;
 		}
 	}
@@ -117,8 +113,7 @@ namespace UnityEngine.Purchasing
 					{ "orderId", "GPA." + n }, { "productId", product.definition.id }, { "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() },
 					{ "purchaseState", 0 }, { "purchaseToken", "token-" + n } });
 				string payload = JsonConvert.SerializeObject(new Dictionary<string, string> { { "json", json }, { "signature", StoreStandIn.Sign(json) } });
-				product.transactionID = "GPA." + n;
-				product.receipt = JsonConvert.SerializeObject(new Dictionary<string, string> { { "Store", "GooglePlay" }, { "TransactionID", product.transactionID }, { "Payload", payload } });
+				product.receipt = JsonConvert.SerializeObject(new Dictionary<string, string> { { "Store", "GooglePlay" }, { "TransactionID", "GPA." + n }, { "Payload", payload } });
 				listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
 			});
 		}

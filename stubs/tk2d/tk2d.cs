@@ -47,7 +47,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	bool playing;
 
 	public bool Playing => playing;
-	public tk2dSpriteAnimationClip CurrentClip => currentClip;
 	public tk2dSpriteAnimationClip DefaultClip =>
 		Library != null && DefaultClipId >= 0 && DefaultClipId < Library.clips.Length ? Library.clips[DefaultClipId] : null;
 
@@ -58,8 +57,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		if (currentClip == null) currentClip = DefaultClip;
 		Play(currentClip);
 	}
-
-	public void Play(string name) => Play(GetClipByName(name));
 
 	public void Play(tk2dSpriteAnimationClip clip)
 	{

@@ -1,4 +1,5 @@
-// The effects and small components in their scenes: title animation, lobby boxes, and the match's effects, buttons and boards.
+// The effects and small components in their scenes: the title animation and the match's effects, buttons and boards
+// (Box: ShopTests.J14).
 using System.Globalization;
 using Spine.Unity;
 using UnityEngine;
@@ -9,11 +10,6 @@ namespace Game.Tests
 {
 	public class EffectsTests : GameTest
 	{
-		static bool Active(string path)
-		{
-			return Find(path).activeInHierarchy;
-		}
-
 		// J28: effects and small components
 		[Fact]
 		public void J28_EffectsAndSmallComponents()
@@ -98,7 +94,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TitleAnimationLoopsTitle2AfterTitle1AndBoxesOpenAndClose()
+		public void TitleAnimationLoopsTitle2AfterTitle1()
 		{
 			Run("frames 10");
 			Spine.AnimationState title = Get<SkeletonAnimation>("Title").state;
@@ -108,15 +104,6 @@ namespace Game.Tests
 			Assert.Equal("title_2", title.GetCurrent(0).Animation.Name);
 			Run("frames 60");
 			Assert.Equal("title_2", title.GetCurrent(0).Animation.Name);
-
-			Run("frames 60", "click TouchScreen", "frames 100", "click BtnBox200", "frames 10");
-			UISprite box = Get<UISprite>("box100Effect");
-			Assert.Equal("box1_close", box.spriteName);
-			Run("click box100Effect");
-			Assert.Equal("box1_open", box.spriteName);
-			Assert.Equal("button_select", SoundManager.instance.AS[1].clip.name);
-			Run("frames 200", "click BtnClose1");
-			Assert.Equal("box1_close", box.spriteName);
 		}
 	}
 }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using Host;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -45,6 +46,31 @@ namespace Game.Tests
 		protected static T Get<T>(string path) where T : Component
 		{
 			return App.Find(path).GetComponent<T>();
+		}
+
+		protected static string Label(string path)
+		{
+			return Get<UILabel>(path).text;
+		}
+
+		protected static bool Active(string path)
+		{
+			return Find(path).activeInHierarchy;
+		}
+
+		// From the title to the lobby by the touch screen.
+		protected static void ToLobby()
+		{
+			Run("frames 100", "click TouchScreen", "frames 60");
+			Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+		}
+
+		// The text of the newest alarm in the lobby's alarm popup.
+		protected static string Alarm()
+		{
+			Transform panel = Find("PopAlarm").transform;
+			Assert.True(panel.gameObject.activeInHierarchy && panel.childCount > 0, "no alarm shown");
+			return panel.GetChild(panel.childCount - 1).Find("comment").GetComponent<UILabel>().text;
 		}
 
 		static void ResetGameStatics()

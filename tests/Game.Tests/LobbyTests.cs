@@ -15,31 +15,12 @@ namespace Game.Tests
 
 		static JObject Player { get { return (JObject)Backend.Data["player"]; } }
 
-		// From the title to the lobby with its status screen built and the hero's tween done.
-		static void ToLobby()
-		{
-			Run("frames 60", "click TouchScreen", "frames 60");
-			Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
-		}
-
-		// An object under "UI Root", inactive ones too.
-		static GameObject At(string path) { return Find("UI Root").transform.Find(path).gameObject; }
-		static T At<T>(string path) where T : Component { return At(path).GetComponent<T>(); }
-		static string Text(string path) { return At<UILabel>(path).text; }
-		static bool Active(string path) { return At(path).activeInHierarchy; }
-		static bool Enabled(string path) { return At<UIButton>(path).isEnabled; }
-		static string Hero() { return At("LobbyPlayer").GetComponentInChildren<SkeletonAnimation>().gameObject.name; }
-		static string HeroAnimation() { return At("LobbyPlayer").GetComponentInChildren<SkeletonAnimation>().AnimationState.GetCurrent(0).Animation.Name; }
-		static int Gauges(string stat) { return At("Status/" + stat + "/Grid").GetComponentsInChildren<UISprite>().Length; }
+		static bool Enabled(string path) { return Get<UIButton>(path).isEnabled; }
+		static string Hero() { return Find("LobbyPlayer").GetComponentInChildren<SkeletonAnimation>().gameObject.name; }
+		static string HeroAnimation() { return Find("LobbyPlayer").GetComponentInChildren<SkeletonAnimation>().AnimationState.GetCurrent(0).Animation.Name; }
+		static int Gauges(string stat) { return Find("Status/" + stat + "/Grid").GetComponentsInChildren<UISprite>().Length; }
 		static string[] Equipped() { return MainManager.instance.equipWeaponList.Select(w => w.SpriteName).ToArray(); }
-		static string SlotSprite(int i) { return Active(Slots + "Slot" + i + "/Item") ? At<UISprite>(Slots + "Slot" + i + "/Item").spriteName : null; }
-
-		// The text of the newest alarm in the lobby's alarm popup.
-		static string Alarm()
-		{
-			Transform panel = PopUpManager.instance.alarm_panel.transform;
-			return panel.GetChild(panel.childCount - 1).Find("comment").GetComponent<UILabel>().text;
-		}
+		static string SlotSprite(int i) { return Active(Slots + "Slot" + i + "/Item") ? Get<UISprite>(Slots + "Slot" + i + "/Item").spriteName : null; }
 
 		// J3: lobby status screen
 		[Fact]
@@ -56,17 +37,17 @@ namespace Game.Tests
 			Assert.Equal("bgm_lobby", SoundManager.instance.AS[0].clip.name);
 			Assert.True(SoundManager.instance.AS[0].isPlaying);
 
-			Assert.Equal("4", Text("Status/BestKill"));
-			Assert.Equal("0", Text("Status/AvgKill"));
-			Assert.Equal("Coming Soon", Text("Status/Grade"));
-			Assert.Equal("500", Text("Status/Gem"));
-			Assert.Equal("Welcome to the placeholder server.   A free box opens every 6 hours.   Enter coupon WELCOME100 for 100 gems.   ", Text("Status/Notice"));
-			Assert.Equal("1", Text(Char + "CharUpScroll/Grid/Ch00/Count"));
-			Assert.Equal("3", Text(Up + "W01/Count"));
-			Assert.Equal("2", Text(Up + "W05/Count"));
-			Assert.Equal("Free", Text(Char + "CharUpScroll/Grid/Ch01/Rotation"));
-			Assert.Equal("Free", Text(Up + "W02/Rotation"));
-			Assert.Equal("Free", Text(Up + "W06/Rotation"));
+			Assert.Equal("4", Label("Status/BestKill"));
+			Assert.Equal("0", Label("Status/AvgKill"));
+			Assert.Equal("Coming Soon", Label("Status/Grade"));
+			Assert.Equal("500", Label("Status/Gem"));
+			Assert.Equal("Welcome to the placeholder server.   A free box opens every 6 hours.   Enter coupon WELCOME100 for 100 gems.   ", Label("Status/Notice"));
+			Assert.Equal("1", Label(Char + "CharUpScroll/Grid/Ch00/Count"));
+			Assert.Equal("3", Label(Up + "W01/Count"));
+			Assert.Equal("2", Label(Up + "W05/Count"));
+			Assert.Equal("Free", Label(Char + "CharUpScroll/Grid/Ch01/Rotation"));
+			Assert.Equal("Free", Label(Up + "W02/Rotation"));
+			Assert.Equal("Free", Label(Up + "W06/Rotation"));
 		}
 
 		// J4: choose a character
@@ -76,7 +57,7 @@ namespace Game.Tests
 			ToLobby();
 			Assert.Equal("Hero1(Clone)", Hero());
 			Assert.True(Active(Char + "CharUpScroll/Grid/Ch00/Cover"));
-			Assert.Equal(-260f, At("LobbyPlayer").transform.localPosition.y, 3);
+			Assert.Equal(-260f, Find("LobbyPlayer").transform.localPosition.y, 3);
 			Assert.Equal(new[] { 4, 3, 3 }, new[] { Gauges("StatLIFE"), Gauges("StatHP"), Gauges("StatETC") });
 
 			Run("click Ch01");
@@ -102,13 +83,13 @@ namespace Game.Tests
 		{
 			ToLobby();
 			Assert.Equal("weapon1", SlotSprite(1));
-			Assert.Equal("∞", Text(Slots + "Slot1/BulletCount"));
+			Assert.Equal("∞", Label(Slots + "Slot1/BulletCount"));
 			Assert.True(Active(Up + "W01/Cover"));
 			Assert.Equal(new[] { "weapon1" }, Equipped());
 
 			Run("click W05");
 			Assert.Equal("weapon5", SlotSprite(2));
-			Assert.Equal("5", Text(Slots + "Slot2/BulletCount"));
+			Assert.Equal("5", Label(Slots + "Slot2/BulletCount"));
 			Assert.True(Active(Up + "W05/Cover"));
 			Assert.Equal("wait_handgun", HeroAnimation());
 			Assert.Equal(6, Gauges("StatDPS"));
@@ -116,7 +97,7 @@ namespace Game.Tests
 
 			Run("click Slot1");
 			Assert.Null(SlotSprite(1));
-			Assert.Equal("", Text(Slots + "Slot1/BulletCount"));
+			Assert.Equal("", Label(Slots + "Slot1/BulletCount"));
 			Assert.False(Active(Up + "W01/Cover"));
 			Assert.Equal(new[] { "weapon5" }, Equipped());
 		}
@@ -183,7 +164,7 @@ namespace Game.Tests
 			Player["totalKill"] = kills;
 			Player["totalFight"] = fights;
 			ToLobby();
-			Assert.Equal(shown, Text("Status/AvgKill"));
+			Assert.Equal(shown, Label("Status/AvgKill"));
 		}
 
 		[Fact]
@@ -191,18 +172,18 @@ namespace Game.Tests
 		{
 			Player["chaSelected"] = "charac3";
 			ToLobby();
-			Assert.Equal("", Text(Char + "CharUpScroll/Grid/Ch02/Count"));
+			Assert.Equal("", Label(Char + "CharUpScroll/Grid/Ch02/Count"));
 			Assert.False(Enabled(Char + "CharUpScroll/Grid/Ch02"));
-			Assert.Equal("", Text(Up + "W03/Count"));
+			Assert.Equal("", Label(Up + "W03/Count"));
 			Assert.False(Enabled(Up + "W03"));
-			Assert.Equal("", Text(Up + "W03/Rotation"));
+			Assert.Equal("", Label(Up + "W03/Rotation"));
 			Assert.True(Enabled(Char + "CharUpScroll/Grid/Ch00"));
 			Assert.True(Enabled(Up + "W05"));
 
 			foreach (string rotation in new[] { Char + "CharUpScroll/Grid/Ch01", Up + "W02", Up + "W06" })
 			{
-				Assert.Equal("", Text(rotation + "/Count"));
-				Assert.Equal("Free", Text(rotation + "/Rotation"));
+				Assert.Equal("", Label(rotation + "/Count"));
+				Assert.Equal("Free", Label(rotation + "/Rotation"));
 				Assert.True(Enabled(rotation));
 			}
 			// The selected hero is not owned: the rotation hero stands in.
@@ -232,7 +213,7 @@ namespace Game.Tests
 
 			Run("click W07");
 			Assert.Equal(new[] { "weapon1", "weapon7", "weapon2", "weapon6" }, Enumerable.Range(1, 4).Select(SlotSprite));
-			Assert.Equal("15", Text(Slots + "Slot2/BulletCount"));
+			Assert.Equal("15", Label(Slots + "Slot2/BulletCount"));
 			Assert.Equal(4, Equipped().Length);
 		}
 

@@ -15,7 +15,7 @@ namespace Game.Tests
 		// Title -> lobby (then the given lobby taps) -> ready -> play, naming the player "hero1" on the way; returns the own hero.
 		internal static Hero EnterMatch(params string[] lobby)
 		{
-			Run("frames 100", "click TouchScreen", "frames 100");
+			ToLobby();
 			Run(lobby);
 			Run("click BtnReady", "click BtnPlay", "type NameInput hero1", "click BtnNameOk", "frames 30", "click BtnPlay");
 			for (int i = 0; i < 300 && GameObject.FindWithTag("Player") == null; i++)
@@ -31,16 +31,6 @@ namespace Game.Tests
 		static Hero Other(string name)
 		{
 			return GameManager.Players.Single(h => h.PlayerName == name && !h.photonView.isMine);
-		}
-
-		static string Label(string path)
-		{
-			return Get<UILabel>(path).text;
-		}
-
-		static bool Active(string path)
-		{
-			return Find(path).activeInHierarchy;
 		}
 
 		static int Hearts()

@@ -12,21 +12,6 @@ namespace Game.Tests
 {
 	public class OptionsTests : GameTest
 	{
-		static void ToLobby()
-		{
-			Run("frames 100", "click TouchScreen", "frames 60");
-			Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
-		}
-
-		static string Alarm()
-		{
-			Transform panel = Find("PopAlarm").transform;
-			Assert.True(panel.gameObject.activeInHierarchy && panel.childCount > 0, "no alarm shown");
-			return panel.GetChild(panel.childCount - 1).Find("comment").GetComponent<UILabel>().text;
-		}
-
-		static string Label(string path) { return Get<UILabel>(path).text; }
-
 		static bool Shown(string path) { return Find(path).activeSelf; }
 
 		// J17: the option popup shows the ids; the sound, effect and notification toggles switch volumes, icons and push.

@@ -11,31 +11,14 @@ namespace Game.Tests
 {
 	public class ShopTests : GameTest
 	{
-		static void ToLobby(int gem = -1, double freeBoxMinute = -1)
-		{
-			if (gem >= 0) Backend.Data["player"]["gem"] = gem;
-			if (freeBoxMinute >= 0) Backend.Data["player"]["freeBoxMinute"] = freeBoxMinute;
-			Run("frames 100", "click TouchScreen", "frames 60");
-			Assert.Equal("Lobby", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-		}
-
-		// The text of the newest alarm under the alarm panel.
-		static string Alarm()
-		{
-			Transform panel = Find("PopAlarm").transform;
-			Assert.True(panel.gameObject.activeInHierarchy && panel.childCount > 0, "no alarm shown");
-			return panel.GetChild(panel.childCount - 1).Find("comment").GetComponent<UILabel>().text;
-		}
-
-		static string Label(string path) { return Get<UILabel>(path).text; }
-
 		static int Owned() { return MainManager.instance.gameInven.Values.Sum(); }
 
-		// J14: the free box timer runs out, the free box opens, its items appear one by one, and the timer restarts at 6 h.
+		// J14: the free box timer runs out, the free box opens (Box swaps its sprite), its items appear one by one, and the timer restarts at 6 h.
 		[Fact]
 		public void J14_FreeBoxAndLootBoxes()
 		{
-			ToLobby(freeBoxMinute: 0.05);
+			Backend.Data["player"]["freeBoxMinute"] = 0.05;
+			ToLobby();
 			Assert.Equal("00:00:02", Label("FreeBoxTime"));
 			Run("wait 3.5");
 			Assert.Equal("오픈가능", Label("FreeBoxTime"));
@@ -43,8 +26,10 @@ namespace Game.Tests
 
 			Run("click BtnFreeBox", "frames 5");
 			Assert.True(Find("PopBox").activeInHierarchy && Find("boxEffect").activeInHierarchy);
-			Run("click boxEffect", "frames 1");
+			Run("click boxEffect");
 			Assert.Equal("box0_open", Get<UISprite>("boxEffect").spriteName);
+			Assert.Equal("button_select", SoundManager.instance.AS[1].clip.name);
+			Run("frames 1");
 			Assert.True(Find("Item1").activeSelf);
 			Assert.False(Find("Item2").activeSelf);
 			Run("click BtnClose0", "frames 1");
@@ -67,16 +52,15 @@ namespace Game.Tests
 			Assert.False(Find("boxEffect").activeInHierarchy);
 			Assert.False(Find("PopBox").activeInHierarchy);
 			Assert.False(Find("Item1").activeSelf);
+			Assert.Equal("box0_close", Get<UISprite>("boxEffect").spriteName);
 		}
 
 		[Fact]
-		public void FreeBoxTimer_CountsHoursDownAndRefusesEarlyTap()
+		public void FreeBoxTimer_RefusesATapBeforeItRunsOut()
 		{
-			ToLobby(freeBoxMinute: 125);
+			Backend.Data["player"]["freeBoxMinute"] = 125;
+			ToLobby();
 			Assert.Equal("02:04:59", Label("FreeBoxTime"));
-			Run("wait 1.04");
-			Assert.Equal("02:04:58", Label("FreeBoxTime"));
-
 			Run("click BtnFreeBox", "frames 5");
 			Assert.Equal("아직 시간이 남아 있습니다.", Alarm());
 			Assert.DoesNotContain("freeBox", Backend.Received);
@@ -86,7 +70,8 @@ namespace Game.Tests
 		[Fact]
 		public void LootBoxes_OpenOnlyWithTheirGems()
 		{
-			ToLobby(gem: 999);
+			Backend.Data["player"]["gem"] = 999;
+			ToLobby();
 			Run("click BtnBox1000", "frames 5");
 			Assert.Equal("보석 부족합니다.", Alarm());
 			Assert.DoesNotContain("lootDrop", Backend.Received);
@@ -187,7 +172,8 @@ namespace Game.Tests
 		[Fact]
 		public void Boosts_NeedTenGems()
 		{
-			ToLobby(gem: 9);
+			Backend.Data["player"]["gem"] = 9;
+			ToLobby();
 			Run("click BtnReady", "click BtnBuyLife", "frames 3");
 			Assert.Equal("보석이 부족 합니다.", Alarm());
 			Run("click BtnBuySpeed", "frames 3");

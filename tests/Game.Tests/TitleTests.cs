@@ -14,8 +14,6 @@ namespace Game.Tests
 {
 	public class TitleTests : GameTest
 	{
-		static bool Active(string path) { return Find(path).activeInHierarchy; }
-
 		// Starts again on a copy of the backend data changed by `change`.
 		static void StartWith(string account, System.Action<JObject> change)
 		{

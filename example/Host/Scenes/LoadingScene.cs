@@ -1,5 +1,6 @@
 // The loading scene (build index 3): Loading with its bar, opening the scene Loader named.
 using UnityEngine;
+using static Host.Build;
 
 namespace Host
 {
@@ -7,9 +8,9 @@ namespace Host
 	{
 		public static void Build()
 		{
-			GameObject root = Host.Build.Obj("UI Root");
-			Loading loading = Host.Build.Add<Loading>("Loading", root);
-			loading.progress = Host.Build.Add<UISlider>("LoadingBar", root);
+			GameObject root = Obj("UI Root");
+			Loading loading = Add<Loading>("Loading", root);
+			loading.progress = Add<UISlider>("LoadingBar", root);
 		}
 	}
 }

@@ -15,7 +15,6 @@ namespace Host
 			launcher.dataLoader = dataLoader;
 			launcher.progress = Obj("Progress", dataLoader).AddComponent<UISlider>();
 			launcher.loading = Off(Obj("Connecting", root));
-			Label("ConnectingText", launcher.loading, "Connecting...");
 			Status_look status = Obj("Status", root).AddComponent<Status_look>();
 			BtnManager btns = Obj("BtnManager", root).AddComponent<BtnManager>();
 			PopUpManager pop = Obj("PopUpManager", root).AddComponent<PopUpManager>();
@@ -46,8 +45,7 @@ namespace Host
 			status.cahrRotation = new UILabel[16];
 			for (int i = 0; i < 16; i++)
 			{
-				GameObject ch = Button(i.ToString("'Ch'00"), i < 8 ? charUp : charDown, null, null);
-				Sprite("Icon", ch, "btl_player_cha" + (i + 1));
+				GameObject ch = Button(i.ToString("'Ch'00"), i < 8 ? charUp : charDown);
 				status.charCount[i] = Label("Count", ch);
 				status.cahrRotation[i] = Label("Rotation", ch);
 				Off(Sprite("Cover", ch, "cover").gameObject);
@@ -63,7 +61,7 @@ namespace Host
 			status.resetWeapon = new GameObject[31];
 			for (int i = 0; i < 31; i++)
 			{
-				GameObject w = Button((i + 1).ToString("'W'00"), i < 16 ? weaponUp : weaponDown, null, null);
+				GameObject w = Button((i + 1).ToString("'W'00"), i < 16 ? weaponUp : weaponDown);
 				Sprite("WPIcon", w, "weapon" + (i + 1));
 				status.weaponCount[i] = Label("Count", w);
 				status.weaponRotation[i] = Label("Rotation", w);
@@ -79,7 +77,7 @@ namespace Host
 			status.useWeaponIndex = new int[4];
 			for (int i = 0; i < 4; i++)
 			{
-				GameObject slot = Button("Slot" + (i + 1), equip, null, null);
+				GameObject slot = Button("Slot" + (i + 1), equip);
 				status.useWeaponSprite[i] = Sprite("Item", slot, "");
 				status.useWeapon[i] = Off(status.useWeaponSprite[i].gameObject);
 				status.useWeaponBulletCount[i] = Label("BulletCount", slot);
@@ -95,7 +93,7 @@ namespace Host
 			pop.alarm_panel = popAlarm;
 			GameObject alarm = Engine.CreateAsset("Alarm");
 			Label("comment", alarm);
-			Button("btton_on", Obj("btn_ok", alarm), null, null);
+			Button("btton_on", Obj("btn_ok", alarm));
 			pop.alarm = new[] { alarm };
 
 			// Loot popup: the three box effects (free, 200 and 1000 gems), each opened by a tap and closed by its close button,
@@ -141,7 +139,7 @@ namespace Host
 			Button("BtnBuyClose", popBuy, pop, "closebuy");
 			btns.btn = new UIButton[5];
 			for (int i = 0; i < 5; i++)
-				btns.btn[i] = Button(i < 3 ? "BtnGem" + (i + 1) : i == 3 ? "BtnBuy" : "BtnFreeGem", i == 3 ? popBuy : popShop, null, null).GetComponent<UIButton>();
+				btns.btn[i] = Button(i < 3 ? "BtnGem" + (i + 1) : i == 3 ? "BtnBuy" : "BtnFreeGem", i == 3 ? popBuy : popShop).GetComponent<UIButton>();
 
 			// Options: ids, sound, effect and notification toggles, nickname, coupon, the community links.
 			pop.UserID = Label("UserID", popOption);
@@ -172,9 +170,8 @@ namespace Host
 			Button("BtnQuit", popLogout, pop, "EndGame");
 			Button("BtnCancel", popLogout, pop, "closeend");
 
-			pop.NickName_pop = Off(Obj("PopNickName", popups));
+			pop.NickName_pop = Popup("PopNickName", popups, "BtnNameOk", pop, "Nick_Check");
 			pop.name_ui = Input("NameInput", pop.NickName_pop, pop, "get_Nick");
-			Button("BtnNameOk", pop.NickName_pop, pop, "Nick_Check");
 
 			// The lobby's own buttons.
 			GameObject menu = Obj("Menu", root);
@@ -195,7 +192,7 @@ namespace Host
 			shop.Slots = new UIButton[31];
 			for (int i = 0; i < 31; i++)
 			{
-				GameObject s = Button((i + 1).ToString("'S'00"), shop.gameObject, null, null);
+				GameObject s = Button((i + 1).ToString("'S'00"), shop.gameObject);
 				On(s, shop, "ToggleWeapon", s);
 				Label("Price", s);
 				Sprite("Item", s, "weapon" + (i + 1));
@@ -217,7 +214,7 @@ namespace Host
 			toggle.Slots = new UIButton[31];
 			for (int i = 0; i < 31; i++)
 			{
-				GameObject e = Button((i + 1).ToString("'E'00"), toggle.gameObject, null, null);
+				GameObject e = Button((i + 1).ToString("'E'00"), toggle.gameObject);
 				On(e, toggle, "ToggleWeapon", e);
 				Sprite("WPIcon", e, "weapon" + (i + 1));
 				GameObject cover = Off(Button("Cover", e, toggle, "clearWeapon", e));

@@ -19,9 +19,9 @@ namespace Host
 			MainManager main = Obj("MainManager", null).AddComponent<MainManager>();
 
 			// The gateway's alarms (they go along with it across scenes): update, server error, session terminated.
-			net.alarm = Alarm("UpdateAlarm", net.gameObject, "A new version is out. Please update.", main, "Url");
-			net.intro_alarm = Alarm("IntroAlarm", net.gameObject, "The server does not answer.", net, "offobj");
-			net.alarm_message = Alarm("SessionAlarm", net.gameObject, "Signed in on another device.", main, "Quit");
+			net.alarm = Popup("UpdateAlarm", net.gameObject, "btn_ok", main, "Url");
+			net.intro_alarm = Popup("IntroAlarm", net.gameObject, "btn_ok", net, "offobj");
+			net.alarm_message = Popup("SessionAlarm", net.gameObject, "btn_ok", main, "Quit");
 
 			// Music on AS[0], effects on AS[1]; AC holds the numbered clips, then one per SoundManager.Effects name.
 			SoundManager sound = Obj("SoundManager", null).AddComponent<SoundManager>();
@@ -44,21 +44,9 @@ namespace Host
 			title.AddComponent<TitleAnimation>();
 
 			// Shown once the user data is in: a tap logs in as a guest.
-			GameObject touch = Obj("TouchScreen", null);
-			Label("TouchText", touch, "Touch to start");
-			On(touch.AddComponent<UIButton>().gameObject, login, "Login");
+			GameObject touch = Button("TouchScreen", null, login, "Login");
 			net.touchScreen = touch;
 			touch.SetActive(false);
-		}
-
-		// An alarm popup, hidden: its text and an OK button wired to target.method.
-		static GameObject Alarm(string name, GameObject parent, string text, MonoBehaviour target, string method)
-		{
-			GameObject alarm = Obj(name, parent);
-			Label("comment", alarm, text);
-			Button("btn_ok", alarm, target, method);
-			alarm.SetActive(false);
-			return alarm;
 		}
 	}
 }

@@ -13,10 +13,7 @@ namespace UnityEngine
         public string gameName;
     }
 
-    public struct NetworkMessageInfo
-    {
-        public double timestamp;
-    }
+    public struct NetworkMessageInfo { }
 
     public class BitStream
     {
@@ -24,7 +21,6 @@ namespace UnityEngine
         int next;
         internal BitStream(bool writing, List<object> values) { isWriting = writing; this.values = values; }
         public bool isWriting { get; private set; }
-        public bool isReading { get { return !isWriting; } }
         public void Serialize(ref Vector3 value)
         {
             if (isWriting) values.Add(value);
@@ -138,7 +134,7 @@ namespace UnityEngine
 
         internal static void Serialize(NetworkView v, BitStream stream)
         {
-            var info = new NetworkMessageInfo { timestamp = Time.time };
+            var info = new NetworkMessageInfo();
             foreach (Component c in v.gameObject.comps.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed)
                     foreach (MethodInfo m in Engine.Methods(mb.GetType(), "OnSerializeNetworkView"))

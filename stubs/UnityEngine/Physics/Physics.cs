@@ -1,25 +1,21 @@
 // Stand-in for Unity's 3D physics (UnityEngine): box colliders in the x/y plane, rigidbodies with gravity and drag, landing on top, triggers, raycasts.
-using System;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-
-    public class Collider : Component
+    // Not a Unity type: what Collider and Collider2D share here, a box in the x/y plane that the physics step tests.
+    public abstract class ColliderBase : Behaviour
     {
-        public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody { get { return (Rigidbody)PhysicsWorld.Owner(this, typeof(Rigidbody)); } }
         internal override void Attached() { PhysicsWorld.Hook(); }
-        internal virtual bool Box(out PhysicsWorld.Box b) { b = default(PhysicsWorld.Box); return false; }
+        internal abstract PhysicsWorld.Box Bounds();
     }
+
+    public abstract class Collider : ColliderBase { }
 
     public class BoxCollider : Collider
     {
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
-        internal override bool Box(out PhysicsWorld.Box b) { b = PhysicsWorld.Box.Of(transform, center.x, center.y, size.x, size.y); return true; }
+        internal override PhysicsWorld.Box Bounds() { return PhysicsWorld.Box.Of(transform, center.x, center.y, size.x, size.y); }
     }
 
     public class Rigidbody : Component
@@ -32,18 +28,9 @@ namespace UnityEngine
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         internal override void Attached() { PhysicsWorld.Hook(); }
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode)
+        public void AddForce(Vector3 force)
         {
-            if (isKinematic) return;
-            float m = mass > 0 ? mass : 1f;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force * (Time.fixedDeltaTime / m); break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / m; break;
-                default: velocity += force; break;
-            }
+            if (!isKinematic) velocity += force * (Time.fixedDeltaTime / (mass > 0 ? mass : 1f));
         }
         public void MovePosition(Vector3 target) { transform.position = target; }
     }
@@ -56,10 +43,7 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public static class Physics
@@ -87,15 +71,14 @@ namespace UnityEngine
             float best = float.PositiveInfinity;
             foreach (var e in PhysicsWorld.Gather().cols)
             {
-                var c = e.Key as Collider;
-                if (c == null || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                PhysicsWorld.Box b;
-                if (!c.Box(out b) || b.Inside(origin.x, origin.y)) continue;
+                if ((layerMask & (1 << e.Key.gameObject.layer)) == 0) continue;
+                PhysicsWorld.Box b = e.Key.Bounds();
+                if (b.Inside(origin.x, origin.y)) continue;
                 float t;
                 if (b.Ray(origin.x, origin.y, dir.x, dir.y, maxDistance, out t) && t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { point = origin + dir * t, distance = t, collider = c };
+                    hitInfo = new RaycastHit { collider = (Collider)e.Key };
                 }
             }
             return best < float.PositiveInfinity;

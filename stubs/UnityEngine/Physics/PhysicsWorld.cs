@@ -37,9 +37,8 @@ namespace UnityEngine
 
         internal class World
         {
-            public readonly List<KeyValuePair<Component, Component>> cols = new List<KeyValuePair<Component, Component>>(), cols2 = new List<KeyValuePair<Component, Component>>();
+            public readonly List<KeyValuePair<ColliderBase, Component>> cols = new List<KeyValuePair<ColliderBase, Component>>(), cols2 = new List<KeyValuePair<ColliderBase, Component>>();
             public readonly List<Rigidbody> bodies = new List<Rigidbody>();
-            public readonly List<Rigidbody2D> bodies2 = new List<Rigidbody2D>();
         }
 
         internal static readonly bool[,] ignore = new bool[32, 32];
@@ -78,17 +77,16 @@ namespace UnityEngine
             {
                 if (c.destroyed) continue;
                 if (c is Rigidbody r) { rb = r; w.bodies.Add(r); }
-                else if (c is Rigidbody2D r2) { rb2 = r2; w.bodies2.Add(r2); }
+                else if (c is Rigidbody2D r2) rb2 = r2;
             }
             foreach (Component c in go.comps)
             {
-                if (c is Collider col && col != null && col.enabled) w.cols.Add(new KeyValuePair<Component, Component>(col, rb));
-                else if (c is Collider2D col2 && col2 != null && col2.enabled) w.cols2.Add(new KeyValuePair<Component, Component>(col2, rb2));
+                if (c is Collider col && col != null && col.enabled) w.cols.Add(new KeyValuePair<ColliderBase, Component>(col, rb));
+                else if (c is Collider2D col2 && col2 != null && col2.enabled) w.cols2.Add(new KeyValuePair<ColliderBase, Component>(col2, rb2));
             }
             foreach (Transform ch in go.transform.children) Walk(ch.go, rb, rb2, w);
         }
 
-        static bool Solid(Collider c) { return c != null && c.enabled && !c.isTrigger && c.gameObject.activeInHierarchy; }
         static bool Ignored(Component a, Component b) { return ignore[a.gameObject.layer & 31, b.gameObject.layer & 31]; }
 
         static void Step()
@@ -106,28 +104,25 @@ namespace UnityEngine
                 if (d.y < 0)
                 {
                     float stop = float.NegativeInfinity;
-                    var hits = new List<KeyValuePair<Collider, Collider>>();
+                    var hits = new List<ColliderBase>();
                     foreach (var e in w.cols)
                     {
-                        var c = (Collider)e.Key;
-                        Box b;
-                        if (e.Value != rb || !Solid(c) || !c.Box(out b)) continue;
+                        ColliderBase c = e.Key;
+                        if (e.Value != rb || c.isTrigger) continue;
+                        Box b = c.Bounds();
                         foreach (var f in w.cols)
                         {
-                            var o = (Collider)f.Key;
-                            Box ob;
-                            if (f.Value == rb || !Solid(o) || Ignored(c, o) || !o.Box(out ob)) continue;
+                            ColliderBase o = f.Key;
+                            if (f.Value == rb || o.isTrigger || Ignored(c, o)) continue;
+                            Box ob = o.Bounds();
                             if (b.minX + d.x < ob.maxX && b.maxX + d.x > ob.minX && b.minY >= ob.maxY - Eps && b.minY + d.y < ob.maxY)
                             {
                                 stop = Math.Max(stop, ob.maxY - b.minY);
-                                hits.Add(new KeyValuePair<Collider, Collider>(c, o));
+                                hits.Add(o);
                             }
                         }
-                        foreach (var h in hits)
-                        {
-                            Box hb; h.Value.Box(out hb);
-                            if (hb.maxY - b.minY >= stop - 1e-4f) touching[Key(h.Key, h.Value)] = new Component[] { h.Key, h.Value };
-                        }
+                        foreach (ColliderBase h in hits)
+                            if (h.Bounds().maxY - b.minY >= stop - 1e-4f) touching[Key(c, h)] = new Component[] { c, h };
                         hits.Clear();
                     }
                     if (stop > float.NegativeInfinity)
@@ -138,14 +133,6 @@ namespace UnityEngine
                 }
                 rb.velocity = v;
                 rb.transform.position += d;
-            }
-            foreach (Rigidbody2D rb in w.bodies2)
-            {
-                if (rb == null || rb.isKinematic) continue;
-                Vector2 v = rb.velocity;
-                v.y -= 9.81f * rb.gravityScale * dt;
-                rb.velocity = v;
-                rb.transform.position += new Vector3(v.x * dt, v.y * dt, 0);
             }
 
             var pairs = Pairs(w.cols, true);
@@ -158,26 +145,23 @@ namespace UnityEngine
         static (int, int) Key(Component a, Component b) { return (a.GetInstanceID(), b.GetInstanceID()); }
 
         // Overlapping pairs where one is a trigger and one moves with a rigidbody (other than the same one).
-        static Dictionary<(int, int), Component[]> Pairs(List<KeyValuePair<Component, Component>> cols, bool layers)
+        static Dictionary<(int, int), Component[]> Pairs(List<KeyValuePair<ColliderBase, Component>> cols, bool layers)
         {
             var result = new Dictionary<(int, int), Component[]>();
             var boxes = new Box[cols.Count];
-            var ok = new bool[cols.Count];
-            for (int i = 0; i < cols.Count; i++)
-                ok[i] = cols[i].Key is Collider c ? c.Box(out boxes[i]) : ((Collider2D)cols[i].Key).Box(out boxes[i]);
+            for (int i = 0; i < cols.Count; i++) boxes[i] = cols[i].Key.Bounds();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                 {
                     var a = cols[i]; var b = cols[j];
-                    if (!ok[i] || !ok[j] || (a.Value == null && b.Value == null) || a.Value == b.Value) continue;
-                    if (!IsTrigger(a.Key) && !IsTrigger(b.Key)) continue;
+                    if (a.Value == b.Value) continue;   // neither moves with a rigidbody, or both with the same one
+                    if (!a.Key.isTrigger && !b.Key.isTrigger) continue;
                     if (layers && Ignored(a.Key, b.Key)) continue;
                     if (!boxes[i].Overlaps(boxes[j])) continue;
                     result[Key(a.Key, b.Key)] = new Component[] { a.Key, b.Key };
                 }
             return result;
         }
-        static bool IsTrigger(Component c) { return c is Collider k ? k.isTrigger : ((Collider2D)c).isTrigger; }
 
         static void Diff(Dictionary<(int, int), Component[]> old, Dictionary<(int, int), Component[]> now, string enter, string stay, string exit, bool collision)
         {
@@ -197,11 +181,7 @@ namespace UnityEngine
                 Send(ev.Value[1], ev.Value[0], ev.Key, collision);
             }
         }
-        static bool Alive(Component c)
-        {
-            if (c == null || !c.gameObject.activeInHierarchy) return false;
-            return c is Collider k ? k.enabled : ((Collider2D)c).enabled;
-        }
+        static bool Alive(Component c) { return c is ColliderBase k && k != null && k.enabled && k.gameObject.activeInHierarchy; }
 
         // Unity sends these to the collider's object and to the object of the rigidbody it moves with.
         static void Send(Component self, Component other, string message, bool collision)
@@ -209,9 +189,9 @@ namespace UnityEngine
             if (self == null || other == null) return;
             object arg = collision ? new Collision { collider = (Collider)other } : (object)other;
             GameObject go = self.gameObject;
-            go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+            go.Send(message, arg, true, false);
             Component body = Owner(self, self is Collider ? typeof(Rigidbody) : typeof(Rigidbody2D));
-            if (body != null && body.gameObject != go) body.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+            if (body != null && body.gameObject != go) body.gameObject.Send(message, arg, true, false);
         }
     }
 }
