@@ -19,10 +19,11 @@ public class UIButton : UIButtonColor
 		set { enabled = value; }
 	}
 
-	// A tap: the host sends "OnClick" to the button's GameObject.
+	// A tap: the host sends "OnClick" to the button's GameObject; a switched-off collider lets no tap through.
 	protected virtual void OnClick()
 	{
-		if (isEnabled) EventDelegate.Execute(onClick);
+		Collider hit = GetComponent<Collider>();
+		if (isEnabled && (hit == null || hit.enabled)) EventDelegate.Execute(onClick);
 	}
 
 	public override string Describe() => enabled ? null : "disabled";

@@ -125,6 +125,10 @@ namespace Game.Tests
 			Assert.InRange(bullet.transform.position.x - from, 12f, 14f);
 			Run("frames 5");
 			Assert.True(bullet == null);
+
+			// A slot with no weapon takes no tap.
+			Run("click UI Root/Weapons/Slot4", "frames 1");
+			Assert.Equal(Weapons.HANDGUN, GameManager.Instance.WeaponType);
 		}
 
 		[Fact]
