@@ -28,12 +28,18 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public Material material { get; } = new Material();   // each renderer (and each copy) its own instance
+        public override string Describe()
+        {
+            if (!enabled) return "hidden";
+            Vector2 o = material.mainTextureOffset;
+            return o.x == 0 && o.y == 0 ? null : string.Format(System.Globalization.CultureInfo.InvariantCulture, "texture offset ({0:0.##}, {1:0.##})", o.x, o.y);
+        }
     }
     public class MeshRenderer : Renderer { }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public override string Describe() { return sprite != null ? sprite.name : null; }
+        public override string Describe() { return !enabled ? "hidden" : sprite != null ? sprite.name : null; }
     }
 
     public class TextMesh : Component
