@@ -342,7 +342,7 @@ public class GameSparksNetwork : MonoBehaviour
             }
 
             else {
-                PopUpManager.instance.notresponse();
+                GameManager.Instance.responsepop(); // the match has its own no-response popup
             }
         });
     }

@@ -312,6 +312,17 @@ namespace Game.Tests
 			Assert.Equal("진행 중인 게임이 없습니다.", Label("ErrorPopup/alarm_error"));
 		}
 
+		[Fact]
+		public void MatchResultWithNoAnswerShowsResponsePopup()
+		{
+			EnterMatch();
+			Backend.Data.Remove("gemsPerKill");
+			string said = Run("click UI Root/Pause", "click UI Root/PausePopup/Exit", "frames 10");
+			Assert.DoesNotContain("Exception", said);
+			Assert.True(Active("ResponsePopup"));
+			Assert.False(Active("Result"));
+		}
+
 		// J13: pause and popups in a match
 		[Fact]
 		public void J13_PauseAndPopups()
