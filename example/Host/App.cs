@@ -83,15 +83,11 @@ namespace Host
 				case "load": Engine.LoadScene(a[1]); break;
 				case "show":
 					if (a.Length > 1)
-					{
-						Transform shownRoot = Target(a, 0, out _).transform;
-						shown.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} at ({1:0.##}, {2:0.##})", shownRoot.name, shownRoot.position.x, shownRoot.position.y));
-						Show(shownRoot, shown);
-					}
+						Show(Target(a, 0, out _).transform, shown, true);
 					else
 					{
 						foreach (GameObject root in Engine.RootObjects())
-							Show(root.transform, shown);
+							Show(root.transform, shown, true);
 						foreach (string label in GUILayout.Drawn)
 							shown.AppendLine("GUI: " + label);
 					}
@@ -174,11 +170,13 @@ namespace Host
 				Collect(t.GetChild(i), name, found);
 		}
 
-		static void Show(Transform t, StringBuilder shown)
+		// The object's line (the first one with its world position), then its children's.
+		static void Show(Transform t, StringBuilder shown, bool first = false)
 		{
 			if (!t.gameObject.activeInHierarchy) return;
 			List<string> parts = t.GetComponents<Component>().Select(c => c.Describe()).Where(s => s != null).ToList();
-			shown.AppendLine(Path(t) + (parts.Count > 0 ? ": " + string.Join(" | ", parts) : ""));
+			string at = first ? string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##})", t.position.x, t.position.y) : "";
+			shown.AppendLine(Path(t) + at + (parts.Count > 0 ? ": " + string.Join(" | ", parts) : ""));
 			for (int i = 0; i < t.childCount; i++)
 				Show(t.GetChild(i), shown);
 		}
