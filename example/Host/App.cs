@@ -48,14 +48,14 @@ namespace Host
 					Engine.Frames(int.Parse(a[2]));
 					break;
 				case "press":
-					UIButton b = Target(a, 1, out string[] frames).GetComponent<UIButton>();
+					UIButton b = Shown(Target(a, 1, out string[] frames)).GetComponent<UIButton>();
 					b.state = UIButtonColor.State.Pressed;
 					Engine.Frames(int.Parse(frames[0]));
 					b.state = UIButtonColor.State.Normal;
 					break;
-				case "click": Target(a, 0, out _).SendMessage("OnClick"); break;
+				case "click": Shown(Target(a, 0, out _)).SendMessage("OnClick"); break;
 				case "send":
-					GameObject receiver = Target(a, 1, out string[] rest);
+					GameObject receiver = Shown(Target(a, 1, out string[] rest));
 					if (rest.Length > 1)
 						receiver.SendMessage(rest[0], Arg(string.Join(" ", rest.Skip(1))));
 					else
@@ -71,7 +71,7 @@ namespace Host
 					break;
 				case "pointer":
 					PointerEventData data = new PointerEventData(null);
-					foreach (Component c in Target(a.Skip(1).ToArray(), 0, out _).GetComponents<Component>())
+					foreach (Component c in Shown(Target(a.Skip(1).ToArray(), 0, out _)).GetComponents<Component>())
 					{
 						if (a[1] == "down" && c is IPointerDownHandler d) d.OnPointerDown(data);
 						if (a[1] == "up" && c is IPointerUpHandler u) u.OnPointerUp(data);
@@ -110,6 +110,13 @@ namespace Host
 				}
 			}
 			throw new ArgumentException("no object " + string.Join(" ", a.Skip(1)));
+		}
+
+		// A tap, press or message reaches no hidden object (Unity's SendMessage and UI events skip inactive ones).
+		static GameObject Shown(GameObject go)
+		{
+			if (!go.activeInHierarchy) throw new ArgumentException(Path(go.transform) + " is hidden");
+			return go;
 		}
 
 		static void Remote(string[] a)

@@ -245,6 +245,7 @@ namespace GameSparks
             p["bestKill"] = Math.Max(Num(p["bestKill"]), kills);
             p["totalKill"] = Num(p["totalKill"]) + kills;
             p["totalFight"] = Num(p["totalFight"]) + 1;
+            p.Remove("playing");   // the result ends the game that startGame began
             return Result(new JObject { ["rewardGem"] = kills * perKill, ["gem"] = p["gem"] });
         }
 

@@ -122,6 +122,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) { Send(methodName, value, true, true); }
         internal void Send(string methodName, object value, bool hasArg, bool requireReceiver)
         {
+            if (!activeInHierarchy) return;   // Unity sends no message to an inactive object
             bool any = false;
             foreach (Component c in comps.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed) any |= Engine.Call(mb, methodName, value, hasArg);

@@ -8,6 +8,7 @@ namespace UnityEngine.UI
         [SerializeField] float fill = 1f;
         public override string Describe()
         {
+            if (!enabled) return "hidden";
             string s = sprite != null ? sprite.name : "";
             if (fill < 1f) s += (s.Length > 0 ? " " : "") + "fill " + fill.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
             return s.Length > 0 ? s : null;

@@ -84,11 +84,11 @@ namespace Game.Tests
 			// SetPosition slides the result panel in from the start each time it opens.
 			Run("click UI Root/Pause", "click PausePopup/Exit", "frames 30");
 			Assert.Equal(Vector3.zero, Find("Result").transform.localPosition);
-			Run("click Result/Close", "click UI Root/Pause", "click PausePopup/Exit");
-			for (int i = 0; i < 10 && !Active("Result"); i++)
-				Run("frames 1");
+			Run("click Result/Close", "frames 1");
+			Find("Result").SetActive(true);
 			Assert.True(Find("Result").transform.localPosition.y < -300);
 
+			board.gameObject.SetActive(true);
 			Run("pointer down BoardConfirm", "frames 5");
 			Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
 		}

@@ -129,7 +129,7 @@ namespace Game.Tests
 
 			Run("pause true");
 			Assert.Empty(LocalNotification.Notifications);
-			Run("click BtnNotif", "click BtnSound", "pause true");
+			Run("click BtnOption", "click BtnNotif", "click BtnSound", "pause true");
 			Assert.Equal(1f, PlayerPrefs.GetFloat("BGM"));
 			Assert.Equal(0.25f, PlayerPrefs.GetFloat("Effet"));
 			Assert.Equal("TRUE", PlayerPrefs.GetString("Notification"));
@@ -147,7 +147,7 @@ namespace Game.Tests
 			Run("send MainManager Stop");
 			Assert.Equal(new[] { 0, 2 }, LocalNotification.Notifications.Select(n => n.Id).OrderBy(i => i));
 
-			string said = Run("click BtnKakao", "click BtnKaStory", "send MainManager Url", "click BtnQuit");
+			string said = Run("click BtnKakao", "click BtnKaStory", "send MainManager Url", "hold Escape 1", "click BtnQuit");
 			Assert.Contains("open url: http://channel.example/_home", said);
 			Assert.Contains("open url: https://story.example/ch/game", said);
 			Assert.Contains("open url: https://store.example/app/update", said);

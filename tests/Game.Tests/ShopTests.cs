@@ -126,7 +126,7 @@ namespace Game.Tests
 			Assert.Equal("구매가 완료 되었습니다.", Alarm());
 			Assert.Contains("package_cha_1 5500 KRW", Tapjoy.Purchases);
 
-			Run("click BtnGem2", "frames 5");
+			Run("click BtnShop", "click BtnGem2", "frames 5");
 			Assert.Equal("3500", Label("UI Root/Status/Gem"));
 			Assert.Contains("gem_2 5500 KRW", Tapjoy.Purchases);
 		}

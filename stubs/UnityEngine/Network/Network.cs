@@ -51,11 +51,9 @@ namespace UnityEngine
     {
         public static void Connect(HostData host)
         {
-            NetHub.Later(() =>
-            {
-                NetHub.connected = true;
-                Engine.Broadcast("OnConnectedToServer");
-            });
+            if (NetHub.connected) { Debug.LogError("Network.Connect: already connected"); return; }
+            NetHub.connected = true;
+            NetHub.Later(() => Engine.Broadcast("OnConnectedToServer"));
         }
         public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group)
         {
