@@ -891,6 +891,7 @@ public class Status_look : MonoBehaviour
                 // Hiding the "Item" child is what makes the slot count as empty for SetWeaponSlot
                 // and checkWeaponSlot when that child is the slot object those methods check.
                 target.transform.Find("Item").gameObject.SetActive(false);
+                wp.spriteName = string.Empty;   // an empty slot names no weapon
                 target.transform.Find("BulletCount").GetComponent<UILabel>().text = string.Empty;
 
                 resetTarget[i].transform.Find("Cover").gameObject.SetActive(false);

@@ -80,6 +80,7 @@ namespace Host
 					break;
 				case "remote": Remote(a); break;
 				case "pause": Engine.ApplicationPause(bool.Parse(a[1])); break;
+				case "endsession": GameSparks.Backend.EndSession(); break;
 				case "load": Engine.LoadScene(a[1]); break;
 				case "show":
 					if (a.Length > 1)
@@ -129,6 +130,7 @@ namespace Host
 					else PhotonRemote.Join(a[2], int.Parse(a[3]), int.Parse(a[4]));
 					break;
 				case "rpc": PhotonRemote.Rpc(a[2], a[3], a.Skip(4).Select(Arg).ToArray()); break;
+				case "rpcmine": PhotonRemote.RpcMine(a[2], a[3], a.Skip(4).Select(Arg).ToArray()); break;
 				case "state":
 					float x = float.Parse(a[3], CultureInfo.InvariantCulture), y = float.Parse(a[4], CultureInfo.InvariantCulture);
 					if (legacy) NetworkRemote.State(a[2], x, y);

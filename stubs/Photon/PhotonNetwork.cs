@@ -19,7 +19,7 @@ public static class PhotonNetwork
     internal static Room current;
     internal static string lastPrefab;
     internal static object[] lastData;
-    static readonly List<PhotonView> views = new List<PhotonView>();
+    internal static readonly List<PhotonView> views = new List<PhotonView>();
     static readonly List<KeyValuePair<int, Action>> queue = new List<KeyValuePair<int, Action>>();
     static bool connecting;
 

@@ -41,6 +41,14 @@ public static class PhotonRemote
         if (r != null) PhotonNetwork.ExecuteRpc(r.Copy.GetPhotonView(), method, args, r.Player);
     }
 
+    // NAME's client sends an RPC on our own hero's view (as a player whose energy we ended sends AddKills to us).
+    public static void RpcMine(string name, string method, object[] args)
+    {
+        Remote r = Present(name);
+        PhotonView mine = PhotonNetwork.views.Find(v => v != null && v.isMine);
+        if (r != null && mine != null) PhotonNetwork.ExecuteRpc(mine, method, args, r.Player);
+    }
+
     // What the owner's OnPhotonSerializeView writes: FlipX, then transform.position.
     public static void State(string name, float x, float y, bool flip)
     {

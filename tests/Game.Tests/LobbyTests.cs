@@ -126,18 +126,21 @@ namespace Game.Tests
 			Assert.Equal("NULL", PlayerPrefs.GetString("W01"));
 			Assert.False(shopCover(2));
 
+			// The equip toggles fill the same four slots; what shows comes back with the next lobby.
 			EquipToggleButton toggle = Object.FindObjectOfType<EquipToggleButton>();
 			string e07 = toggle.Slots[6].name;
 			Run("click " + e07);
-			Assert.True(toggle.Weapon[0].enabled);
-			Assert.Equal("weapon7", toggle.Weapon[0].spriteName);
+			Assert.True(shop.Weapon[0].enabled);
+			Assert.Equal("weapon7", shop.Weapon[0].spriteName);
 			Assert.Equal("15", toggle.weaponBulletCount[0].text);
 			Assert.Equal("weapon7", PlayerPrefs.GetString("W01"));
 			Assert.Equal("wait_sniper", HeroAnimation());
 			Run("click " + e07 + "/Cover");
-			Assert.False(toggle.Weapon[0].enabled);
+			Assert.False(shop.Weapon[0].enabled);
 			Assert.Equal("NULL", PlayerPrefs.GetString("W01"));
 			Assert.False(toggle.Slots[6].transform.Find("Cover").gameObject.activeSelf);
+			Run("click " + e07, "load Lobby", "frames 60");
+			Assert.Equal(new[] { "weapon7", "weapon5" }, Object.FindObjectOfType<ToggleButton>().Weapon.Select(w => w.enabled ? w.spriteName : null).Take(2));
 		}
 
 		// J7: start a match
@@ -215,6 +218,16 @@ namespace Game.Tests
 			Assert.Equal(new[] { "weapon1", "weapon7", "weapon2", "weapon6" }, Enumerable.Range(1, 4).Select(SlotSprite));
 			Assert.Equal("15", Label(Slots + "Slot2/BulletCount"));
 			Assert.Equal(4, Equipped().Length);
+		}
+
+		[Fact]
+		public void TappingAnEmptySlotTakesNoWeapon()
+		{
+			ToLobby();
+			foreach (string target in new[] { "W05", "Slot2", "Slot1", "W05", "Slot2", "W05" })
+				Run("click " + target);
+			Assert.Equal(new[] { "weapon5", null, null, null }, Enumerable.Range(1, 4).Select(SlotSprite));
+			Assert.Equal(new[] { "weapon5" }, Equipped());
 		}
 
 		[Fact]

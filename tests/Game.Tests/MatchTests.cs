@@ -284,9 +284,9 @@ namespace Game.Tests
 		[Fact]
 		public void J12_MatchResult()
 		{
-			Hero me = EnterMatch("click BtnReady", "click BtnBuyLife", "frames 20");
-			me.AddKills();
-			me.AddKills();
+			EnterMatch("click BtnReady", "click BtnBuyLife", "frames 20");
+			Run("remote join foe 1 0", "remote rpcmine foe AddKills", "remote rpcmine foe AddKills", "frames 1");
+			Assert.Equal("2 Kills", Get<Text>("HUD/KillDeath").text);
 			Run("click UI Root/Pause", "click UI Root/PausePopup/Exit", "frames 10");
 			Assert.True(Active("Result"));
 			Assert.Equal("hero1", Label("Result/Name"));

@@ -85,11 +85,11 @@ namespace Game.Tests
 		[Fact]
 		public void J27_SessionTerminated()
 		{
-			Run("frames 60");
+			Run("endsession", "frames 60");
 			Assert.False(Active("SessionAlarm"));
-			Backend.EndSession();
-			Run("frames 2");
+			Run("endsession", "frames 2");
 			Assert.True(Active("SessionAlarm"));
+			Assert.EndsWith("quit", Run("click SessionAlarm/btn_ok").TrimEnd());
 		}
 
 		[Fact]

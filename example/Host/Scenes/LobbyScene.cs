@@ -202,15 +202,13 @@ namespace Host
 			shop.weaponProps = new[] { Label("Power", shop.gameObject), Label("Range", shop.gameObject), Label("Speed", shop.gameObject),
 				Label("Reload", shop.gameObject), Label("Bullets", shop.gameObject) };
 
-			// The equip toggles (EquipToggleButton): E01..E31 fill the first free of four slots; a weapon's cover clears it.
+			// The equip toggles (EquipToggleButton): E01..E31 fill the first free of the shop's four slots (the same
+			// prefs keys), their bullet counts on them; a weapon's cover clears it.
 			EquipToggleButton toggle = Obj("EquipToggle", root).AddComponent<EquipToggleButton>();
-			toggle.Weapon = new UISprite[4];
+			toggle.Weapon = shop.Weapon;
 			toggle.weaponBulletCount = new UILabel[4];
 			for (int i = 0; i < 4; i++)
-			{
-				(toggle.Weapon[i] = Sprite("ToggleSlot" + (i + 1), toggle.gameObject, "")).enabled = false;
-				toggle.weaponBulletCount[i] = Label("Ammo", toggle.Weapon[i].gameObject);
-			}
+				toggle.weaponBulletCount[i] = Label("Ammo", shop.Weapon[i].gameObject);
 			toggle.Slots = new UIButton[31];
 			for (int i = 0; i < 31; i++)
 			{

@@ -52,7 +52,7 @@ namespace Host
 			Sprite("Countdown", action, "countdown_1", false);
 
 			// Weapon slots: WeaponManager's children, each with its Item icon, bullet count and reload countdown, and the
-			// collider WeaponManager turns off while the slot reloads.
+			// collider WeaponManager turns off on a slot with no weapon.
 			WeaponManager wm = Add<WeaponManager>("Weapons", ui);
 			wm.slot = new GameObject[4];
 			wm.bulletLabels = new UILabel[4];
