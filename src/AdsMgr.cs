@@ -297,7 +297,7 @@ public class AdsMgr : MonoBehaviour
 
 	public void HandlePlacementRequestFailure(TJPlacement placement, string error)
 	{
-		
+		IsRequestShow = false;
 	}
 
 	/// <summary>

@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Text;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// TCP client for the game server. Each frame is a 2-byte little-endian length that counts the
@@ -68,7 +69,7 @@ public class ConnectServer : MonoBehaviour
 		SocketTCP.SetSocketOption ( SocketOptionLevel.Socket, SocketOptionName.SendTimeout, 10000 );
 		SocketTCP.Connect ( new IPEndPoint (_ipAddr, _port ) );
 
-		StartCoroutine ( PacketProc() );
+		StartCoroutine ( "PacketProc" );
 	}
 	
 	public void WriteLine ( string text )
@@ -98,12 +99,12 @@ public class ConnectServer : MonoBehaviour
 	
 	public void Disconnect ()
 	{
-		if ( SocketTCP != null && SocketTCP.Connected )
+		if ( SocketTCP != null )
 		{
 			SocketTCP.Close();
 		}
 		
-		StopCoroutine ( PacketProc() );
+		StopCoroutine ( "PacketProc" );
 	}
 	
 	IEnumerator PacketProc ()
@@ -212,7 +213,7 @@ public class ConnectServer : MonoBehaviour
 			
 			CreatePlayer ( 
 			              int.Parse(_cmd[6]),
-			              new Vector3 ( float.Parse(_cmd[2]),float.Parse(_cmd[3]),0f),
+			              new Vector3 ( float.Parse(_cmd[2], CultureInfo.InvariantCulture),float.Parse(_cmd[3], CultureInfo.InvariantCulture),0f),
 			              (MOVE)int.Parse(_cmd[4]),
 			              (MOVE)int.Parse(_cmd[5]),
 			              _cmd[1],
@@ -242,8 +243,8 @@ public class ConnectServer : MonoBehaviour
 			int _index = int.Parse(_cmd[1]);
 			if ( !IsUserIndex(_index) ) return;
 			
-			UserList[_index].transform.position = new Vector3 (float.Parse(_cmd[2]), float.Parse(_cmd[3]),0);
-			UserList[_index].GetComponent<Rigidbody>().velocity = new Vector3( 0, float.Parse(_cmd[4]),0);
+			UserList[_index].transform.position = new Vector3 (float.Parse(_cmd[2], CultureInfo.InvariantCulture), float.Parse(_cmd[3], CultureInfo.InvariantCulture),0);
+			UserList[_index].GetComponent<Rigidbody>().velocity = new Vector3( 0, float.Parse(_cmd[4], CultureInfo.InvariantCulture),0);
 		}
 		else if ( _cmd[0].Equals ("JUMP") ) 
 		{
@@ -251,7 +252,7 @@ public class ConnectServer : MonoBehaviour
 			int _index = int.Parse(_cmd[1]);
 			if ( !IsUserIndex(_index) ) return;
 			
-			UserList[_index].transform.position = new Vector3 (float.Parse(_cmd[2]), float.Parse(_cmd[3]),0);
+			UserList[_index].transform.position = new Vector3 (float.Parse(_cmd[2], CultureInfo.InvariantCulture), float.Parse(_cmd[3], CultureInfo.InvariantCulture),0);
 			UserList[_index].SendMessage("SetJump");
 		}
 		
@@ -277,7 +278,7 @@ public class ConnectServer : MonoBehaviour
 			SocketTCP.Close();
 		}
 
-		StopCoroutine ( PacketProc() );
+		StopCoroutine ( "PacketProc" );
 	}
 
 	void Update()

@@ -6,10 +6,11 @@ public class DeactiveTimer : MonoBehaviour
 
 	/// <summary>
 	/// Each enable schedules one deactivation DuringTime seconds later, so a re-enabled object
-	/// times out again.
+	/// times out again; a deactivation still pending from an earlier enable is dropped.
 	/// </summary>
 	void OnEnable ()
 	{
+		CancelInvoke ( "Deactive" );
 		Invoke ( "Deactive", DuringTime );
 	}
 

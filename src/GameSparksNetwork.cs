@@ -112,11 +112,13 @@ public class GameSparksNetwork : MonoBehaviour
                 // tracking line up with the server account.
                 AdsMgr.Instance.TapjoySetUserId(userId);
 
-                // After device auth the flow continues in Google sign-in. On failure nothing is
-                // shown and the chain stops here.
+                // After device auth the flow continues in Google sign-in. On failure the intro
+                // alarm shows and the chain stops here.
                 GoogleManager.Instance.Authenticate();
             }
-            else {}
+            else {
+                intro_alarm.SetActive(true);
+            }
                         
         });
     }
@@ -827,7 +829,7 @@ public class GameSparksNetwork : MonoBehaviour
             }
             else
             {
-                
+                intro_alarm.SetActive(true);
             }
         });
     }

@@ -510,9 +510,8 @@ public class PlayerController : MonoBehaviour
             if (enemy != null)
             {
                 myHero.FlipX = !enemy.GetComponent<Hero>().FlipX;
+                SetDamage(myHero.FlipX, enemy.GetComponent<Hero>());
             }
-
-            SetDamage(myHero.FlipX, enemy.GetComponent<Hero>());
         }
 
     }

@@ -82,7 +82,7 @@ public class WeaponManager : MonoBehaviour
         // The first slot holding this weapon is used. If none matches, slot 0 is used.
         for (int i = 0; i < weapons.Length; i++)
         {
-            if (w == weapons[i])
+            if (w == weapons[i] && transform.GetChild(i).Find("Item").gameObject.activeSelf)
             {
                 index = i;
                 break;
@@ -143,5 +143,6 @@ public class WeaponManager : MonoBehaviour
         }
 
         sprite.gameObject.SetActive(false);
+        myHero.reloadBubble.SetActive(false);
     }
 }

@@ -104,7 +104,6 @@ namespace Host
 			hero.rollingBubble = Child("RollingBubble", p, 0, 2.2f, false);
 			hero.rollingBubble.AddComponent<DeactiveTimer>().DuringTime = 3f;
 			hero.reloadBubble = Child("ReloadBubble", p, 0, 2.2f, false);
-			hero.reloadBubble.AddComponent<DeactiveTimer>().DuringTime = 7f;
 			Weapon weapon = Child("Weapon", p, 0.3f, 0.7f).AddComponent<Weapon>();
 			Animated(weapon.gameObject, Clips(Attacks), false);
 			weapon.mySprite = weapon.GetComponent<tk2dSprite>();

@@ -115,6 +115,10 @@ namespace UnityEngine
         {
             invokes.Add(new Call { owner = mb, method = method, at = Time.time + time, frame = Engine.FrameCount });
         }
+        internal static void CancelInvoke(MonoBehaviour mb, string method)
+        {
+            invokes.RemoveAll(c => c.owner == mb && c.method == method);
+        }
         internal static void RunInvokes()
         {
             foreach (Call c in invokes.ToArray())

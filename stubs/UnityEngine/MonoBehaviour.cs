@@ -22,6 +22,7 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.method == methodName); }
 
         public void Invoke(string methodName, float time) { Coroutines.AddInvoke(this, methodName, time); }
+        public void CancelInvoke(string methodName) { Coroutines.CancelInvoke(this, methodName); }
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = true)]

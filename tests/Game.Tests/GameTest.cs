@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Host;
@@ -29,6 +30,7 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("PLAY_GAMES_ACCOUNT", account);
 			Environment.SetEnvironmentVariable("GAMESPARKS_DATA", data);
 			Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", null);
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			ResetGameStatics();
 			App.Start();
 		}

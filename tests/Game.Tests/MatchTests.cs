@@ -152,6 +152,7 @@ namespace Game.Tests
 			Assert.Equal("5", Label("UI Root/Weapons/Slot2/BulletCount"));
 			Assert.Equal("", Label("UI Root/Weapons/Slot2/CountTime"));
 			Assert.False(Active("Slot2/Countdown"));
+			Assert.False(hero.reloadBubble.activeSelf);
 			Run("hold Z 1");
 			Assert.Equal("atk1_handgun", Anim(hero));
 		}
@@ -218,6 +219,16 @@ namespace Game.Tests
 			Run("remote join foe 1 " + weapon, "frames 110");
 			Attack(hero, "foe", dx, attack, 50);
 			Assert.Equal(energy, hero.Energy);
+		}
+
+		[Fact]
+		public void ABombWhoseThrowerHasLeftHurtsNobody()
+		{
+			Hero hero = EnterMatch();
+			Run("remote join foe 1 15", "frames 110");
+			Attack(hero, "foe", -2.5f, "atk1_grenade", 10);
+			Assert.Equal("", Run("remote leave foe", "frames 40"));
+			Assert.Equal(100f, hero.Energy);
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 // The TCP client (ConnectServer scene) against the game server stand-in or a test-played server, and the legacy-networking scene.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -127,8 +128,10 @@ namespace Game.Tests
 
 				Run("type Chat hello", "click Send");
 				Assert.Equal("CHAT:1:hello", bob.Next());
-				bob.Send("MOVE:4:2:0");
-				Assert.True(Until(() => User(5).transform.position == new Vector3(4, 2, 0)));
+				// Coordinates come with a dot, whatever the player's locale.
+				CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+				bob.Send("MOVE:4:2.5:0");
+				Assert.True(Until(() => User(5).transform.position == new Vector3(4, 2.5f, 0)));
 				bob.Send("JUMP:6:1");
 				Assert.True(Until(() => User(5).transform.position == new Vector3(6, 1, 0)));
 
@@ -171,6 +174,18 @@ namespace Game.Tests
 				Assert.True(Until(() => User(4) != null));
 				Assert.Null(User(3));
 			}
+			server.Stop();
+		}
+
+		[Fact]
+		public void ConnectingAgainStopsTheOldReader()
+		{
+			TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+			server.Start();
+			Connect(((IPEndPoint)server.LocalEndpoint).Port);
+			string output = Run("type Address abc", "click Connect", "frames 2");
+			Assert.Contains("FormatException", output);
+			Assert.DoesNotContain("ObjectDisposedException", output);
 			server.Stop();
 		}
 

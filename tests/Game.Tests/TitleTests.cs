@@ -117,9 +117,11 @@ namespace Game.Tests
 		}
 
 		[Theory]
+		[InlineData("player")]
 		[InlineData("version")]
+		[InlineData("weapons")]
 		[InlineData("notices")]
-		public void ErrorAnswerToVersionCheckOrUserDataShowsIntroAlarm(string section)
+		public void ErrorAnswerToDeviceAuthVersionCheckBalanceOrUserDataShowsIntroAlarm(string section)
 		{
 			StartWith("player@example.com", d => d.Remove(section));
 			Run("frames 60");
